@@ -11,10 +11,17 @@ public class DebugUtil {
 	/// </summary>
 	public static void DebugDrawMesh(MeshBuilder meshBuilder, Transform originalTransform, Color color)
 	{
+		if (meshBuilder == null) return;
+		for (int i = 0; i < meshBuilder.triangles.Count; i += 3)
+			DebugDrawTriangle(meshBuilder.vertices[meshBuilder.triangles[i]], meshBuilder.vertices[meshBuilder.triangles[i+1]], meshBuilder.vertices[meshBuilder.triangles[i+2]], originalTransform, color);
 	}
 	
 	public static void DebugDrawMesh(Mesh mesh, Transform originalTransform, Color color)
 	{
+		Vector3[] v = mesh.vertices;
+		int[] t = mesh.triangles;
+		for (int i = 0; i < t.Length; i += 3)
+			DebugDrawTriangle(v[t[i]], v[t[i+1]], v[t[i+2]], originalTransform, color);
 	}
 
 	public static void DebugDrawTriangle(Vector3 v0, Vector3 v1, Vector3 v2, Transform originalTransform, Color color, float duration = 0f)
@@ -68,7 +75,7 @@ public class DebugUtil {
 	
 	#region Forces
 	
-	public static void DebugDrawCircle(Vector3 center, float radius, Color color, float duration, bool gizmo = false)
+	public static void DebugDrawCircle(Vector3 center, float radius, Color color, float duration = 0f, bool gizmo = false)
 	{
 		float angle = 0f;
 		// Each step is PI/16, so 32 steps make exactly one full circle.

@@ -24,14 +24,13 @@ public class Flasher : MonoBehaviour {
 	}
 
 	void Update() {
-		// While the wait runs, Flash is called each frame, which keeps resetting flashLifetime to
-		// the full hold.
+		// When the wait runs out the next flash begins.
 		if (timeTilFlash > 0) {
 			timeTilFlash -= Time.deltaTime;
 			if (timeTilFlash <=0) {
 				timeTilFlash = 0;
+				Flash();
 			}
-			Flash();
 		} else {
 			if (flashLifetime > 0) {
 				flashLifetime -= Time.deltaTime;

@@ -23,7 +23,7 @@ public class SplitInputTest : MonoBehaviour
 	public Color invalidRedColor = new Color(231f/255f, 69f/255f, 69f/255f, 1f);
 	
 	private float mouseDownTime;
-	public JumpyDude jumpyDude;
+	public WalkyDude jumpyDude;
 
 	private bool isSplitting;
 	private bool isValid;
@@ -275,13 +275,13 @@ public class SplitInputTest : MonoBehaviour
 		if (shiftSide) // right
 		{
 			splittableMeshes = split.rightList;
-			subAreas = split.areaOutput.rightList;
+			subAreas = split.areaOutput.right;
 			split.rightShift += deltaPos;
 		}
 		else // left
 		{
 			splittableMeshes = split.leftList;
-			subAreas = split.areaOutput.leftList;
+			subAreas = split.areaOutput.left;
 			split.leftShift += deltaPos;
 		}
 		

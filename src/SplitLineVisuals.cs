@@ -88,9 +88,12 @@ public class SplitLineVisuals : MonoBehaviour {
 	}
 	
 	public void InitNotches(Vector3 startShiftPosition, SplitData split, bool side) {
+		upperNotchSprite.transform.position = lowerNotchSprite.transform.position = Pt(startShiftPosition);
+		upperNotchSprite.ColorAlpha = lowerNotchSprite.ColorAlpha = 1f;
 	}
 
 	public void CloseNotches() {
+		upperNotchSprite.ColorAlpha = lowerNotchSprite.ColorAlpha = 0f;
 	}
 
 	public void UpdateHandle(Vector3 worldMousePosition, SplitData split, Vector3 shiftPoint, bool updateSide = true, bool isDragging = false) {

@@ -8,7 +8,7 @@ public class GameController : MonoBehaviour {
 	public static bool startedFromTitle;
 	public static bool isRetry;
 
-	public AudioClip lastTrack;
+	public static AudioClip lastTrack;
 
 	public int numCritters;
 	public int numCrittersDead;
@@ -66,7 +66,7 @@ public class GameController : MonoBehaviour {
 				chosen = musics[UnityEngine.Random.Range(0, musics.Length)];
 			}while(musics.Length > 2 && chosen == lastTrack);
 
-			// This is an instance field, so the value is gone once the scene reloads.
+			// Static, so the next level's controller still knows the track before.
 			lastTrack = chosen;
 			AudioLibrary.music (chosen);
 		}
@@ -284,6 +284,7 @@ public class GameController : MonoBehaviour {
 	
 	void Awake(){
 		instance = this;
+		AudioLibrary.audioListenerTransform = gameCamera.transform;
 		SoundKit.instance.musicVolume = Globals.instance.musicVolume;
 		// The mesh lists are static and would keep meshes from the previous scene on reload, so
 		// they are cleared on both load and destroy.

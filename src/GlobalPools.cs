@@ -1,0 +1,4 @@
+public class GlobalPools
+{
+	public static Pool<MeshBuilder> meshBuilders = new Pool<MeshBuilder>();
+}
