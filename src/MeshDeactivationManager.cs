@@ -7,8 +7,6 @@ public class MeshDeactivationManager
 
 	public static void DeactivateList(List<SplittableMesh> list)
 	{
-		// Meshes of an unloaded scene are dropped.
-		deactivated.RemoveAll(mesh => mesh == null);
 		foreach (SplittableMesh mesh in list)
 		{
 			mesh.gameObject.SetActive(false);

@@ -33,7 +33,7 @@ public class SplitManager : MonoBehaviour
 
 	public void Split(Vector2 pointOne, Vector2 pointTwo)
 	{
-		if (!CanSplit || animator.IsBusy || pointOne == pointTwo)
+		if (!CanSplit)
 		{
 			return;
 		}

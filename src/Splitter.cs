@@ -28,9 +28,9 @@ public class Splitter : MonoBehaviour
 		pointOne -= dir * 500f;
 		pointTwo += dir * 500f;
 
-		List<SplittableMesh> meshes = SplittableMesh.meshList.FindAll(mesh => mesh.meshFilter.sharedMesh != null);
+		List<SplittableMesh> meshes = new List<SplittableMesh>(SplittableMesh.meshList);
 		cutter.Cut(meshes, pointOne, pointTwo, output: split.cutterOutput);
-		List<BaseArea.SubArea> areas = AreaManager.subAreas.FindAll(area => area.enabled && area.parent != null);
+		List<BaseArea.SubArea> areas = AreaManager.subAreas.FindAll(area => area.enabled);
 		AreaCutter.Cut(areas, pointOne, pointTwo, output: split.areaOutput);
 		cutter.DeactivateSplitParents(split.cutterOutput);
 
