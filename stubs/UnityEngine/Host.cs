@@ -28,7 +28,8 @@ namespace UnityEngine
 		public static void SetKey(string name, bool down)
 		{
 			name = name.ToLowerInvariant();
-			if (down ? Input.keys.Add(name) : Input.keys.Remove(name)) (down ? Input.keysDown : Input.keysUp).Add(name);
+			if (down && Input.keys.Add(name)) Input.keysDown.Add(name);
+			else if (!down) Input.keys.Remove(name);
 		}
 		public static void SetScreen(int width, int height)
 		{

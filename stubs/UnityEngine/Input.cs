@@ -15,17 +15,14 @@ namespace UnityEngine
 	{
 		internal static Vector3 mouse;
 		internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		internal static HashSet<string> keys = new HashSet<string>(), keysDown = new HashSet<string>(), keysUp = new HashSet<string>();
+		internal static HashSet<string> keys = new HashSet<string>(), keysDown = new HashSet<string>();
 		public static Vector3 mousePosition => mouse;
 		public static bool GetMouseButton(int button) => held[button];
 		public static bool GetMouseButtonDown(int button) => down[button];
 		public static bool GetMouseButtonUp(int button) => up[button];
 		public static bool GetKey(string name) => keys.Contains(name);
-		public static bool GetKeyDown(string name) => keysDown.Contains(name);
-		public static bool GetKeyUp(string name) => keysUp.Contains(name);
 		public static bool GetKey(KeyCode key) => keys.Contains(Name(key));
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(Name(key));
-		public static bool GetKeyUp(KeyCode key) => keysUp.Contains(Name(key));
 		internal static string Name(KeyCode k)
 		{
 			string s = k.ToString();
@@ -40,7 +37,6 @@ namespace UnityEngine
 		internal static void Clear(bool all)
 		{
 			keysDown.Clear();
-			keysUp.Clear();
 			for (int i = 0; i < 3; i++)
 			{
 				down[i] = up[i] = false;
@@ -66,7 +62,6 @@ namespace UnityEngine
 		public static float deltaTime => inFixed ? fixedDeltaTime : Engine.Step * timeScale;
 		public static float unscaledDeltaTime => Engine.Step;
 		public static float time => (float)Engine.time;
-		public static float unscaledTime => (float)Engine.real;
 		public static float realtimeSinceStartup => (float)Engine.real;
 		public static int frameCount { get; internal set; }
 	}

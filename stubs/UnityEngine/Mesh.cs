@@ -45,11 +45,6 @@ namespace UnityEngine
 				while (subs.Count < value) subs.Add(new int[0]);
 			}
 		}
-		public void SetTriangles(int[] tris, int submesh)
-		{
-			if (submesh >= subs.Count) subMeshCount = submesh + 1;
-			subs[submesh] = Copy(tris);
-		}
 		public int[] GetTriangles(int submesh) => Copy(subs[submesh]);
 		public void Clear()
 		{

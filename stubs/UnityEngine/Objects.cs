@@ -16,7 +16,6 @@ namespace UnityEngine
 			get { return n; }
 			set { n = value; }
 		}
-		public int GetInstanceID() => id;
 		static bool Null(Object o) => (object)o == null || o.dead;
 		public static bool operator ==(Object a, Object b) => Null(a) || Null(b) ? Null(a) && Null(b) : ReferenceEquals(a, b);
 		public static bool operator !=(Object a, Object b) => !(a == b);
@@ -28,7 +27,6 @@ namespace UnityEngine
 		{
 			if (o) Engine.kills.Add((o, Time.time + t));
 		}
-		public static void DestroyImmediate(Object o) => Engine.Kill(o);
 		public static void DontDestroyOnLoad(Object o)
 		{
 			Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
@@ -191,19 +189,12 @@ namespace UnityEngine
 			c.Run();
 			return c;
 		}
-		public void StopCoroutine(Coroutine c)
-		{
-			if (c != null) c.done = true;
-		}
-		public void StopCoroutine(IEnumerator routine) => cos.ForEach(c => c.done |= c.it == routine);
 		public void StopAllCoroutines()
 		{
 			cos.ForEach(c => c.done = true);
 			cos.Clear();
 		}
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.m == this);
-		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.m == this && i.n == methodName);
 	}
 
 	public class YieldInstruction
@@ -269,9 +260,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context = null) => Console.Out.WriteLine("Warning: " + message);
 		public static void LogError(object message, Object context = null) => Console.Out.WriteLine("Error: " + message);
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0, bool depthTest = true)
-		{
-		}
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0, bool depthTest = true)
 		{
 		}
 	}

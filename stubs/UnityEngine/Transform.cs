@@ -25,7 +25,6 @@ namespace UnityEngine
 		static float D(float a, float b) => b == 0 ? 0 : a / b;
 		public Vector3 TransformPoint(Vector3 v) => p == null ? L(v) : p.TransformPoint(L(v));
 		public Vector3 InverseTransformPoint(Vector3 v) => IL(p == null ? v : p.InverseTransformPoint(v));
-		public Vector3 TransformDirection(Vector3 v) => rotation * v;
 		public Vector3 position
 		{
 			get { return p == null ? localPosition : p.TransformPoint(localPosition); }
@@ -41,11 +40,6 @@ namespace UnityEngine
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
 		}
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
 		public Vector3 lossyScale => p == null ? localScale : Vector3.Scale(p.lossyScale, localScale);
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 right => rotation * Vector3.right;
@@ -54,8 +48,6 @@ namespace UnityEngine
 			get { return p; }
 			set { SetParent(value); }
 		}
-		public int childCount => kids.Count;
-		public Transform GetChild(int i) => kids[i];
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{
 			for (Transform t = parent; t != null; t = t.p)
