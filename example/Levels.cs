@@ -266,7 +266,7 @@ namespace Example
 			config.wallCheckYInterval = 0.2f;
 			config.wallCheckYOffset = -0.1f;
 			config.numWallChecks = 2;
-			config.edgeCheckOffset = 0.3f;
+			config.edgeCheckOffset = 0.5f;
 			config.edgeDistance = 0.5f;
 			config.stuckThreshold = 0.00005f;
 			config.jumpForceMode = ForceMode2D.Impulse;

@@ -185,8 +185,10 @@ public class JobTests
 			Levels.Box("High", -5f, 5f, 5f, 6f, c, c);
 			Levels.Box("Step", 1f, 6f, 5f, 6.2f, c, c);
 			wall = Levels.Dude("ToWall", 0f, false, false, true);
+			// 0.75 from the edge: at full speed when it gets there, and at a phase of the physics
+			// steps where an edge sensor 0.3 ahead turns it too late.
 			drop = Levels.Dude("ToDrop", 0f, false, false, true);
-			drop.transform.position = new Vector3(0f, 2.25f, 0f);
+			drop.transform.position = new Vector3(0.25f, 2.25f, 0f);
 			step = Levels.Dude("ToStep", 0f, false, false, true);
 			step.transform.position = new Vector3(0f, 6.25f, 0f);
 			step.canJump = true;
@@ -195,7 +197,7 @@ public class JobTests
 		drop.BeginLevel();
 		step.BeginLevel();
 		Until(() => wall.state == WalkyDude.State.MoveLeft && drop.state == WalkyDude.State.MoveLeft, 300);
-		Assert.True(wall.transform.position.x < 1f - wall.radius);
+		Assert.True(wall.transform.position.x <= 1f - wall.radius);
 		Assert.True(drop.transform.position.x < 1f && drop.transform.position.y > 2f);
 		Frames(60);
 		Assert.True(wall.body.velocity.x < 0f && drop.body.velocity.x < 0f);
