@@ -23,7 +23,13 @@ public class BaseArea : MonoBehaviour
 	{
 		xform = transform;
 		// Sub-areas of a scene that was unloaded go with it.
-		AreaManager.subAreas.RemoveAll(sub => sub.parent == null);
+		for (int i = AreaManager.subAreas.Count - 1; i >= 0; i--)
+		{
+			if (AreaManager.subAreas[i].parent == null)
+			{
+				AreaManager.subAreas.RemoveAt(i);
+			}
+		}
 		AreaManager.CreateSubArea(points, this);
 	}
 }

@@ -30,7 +30,14 @@ public class Splitter : MonoBehaviour
 
 		List<SplittableMesh> meshes = new List<SplittableMesh>(SplittableMesh.meshList);
 		cutter.Cut(meshes, pointOne, pointTwo, output: split.cutterOutput);
-		List<BaseArea.SubArea> areas = AreaManager.subAreas.FindAll(area => area.enabled);
+		List<BaseArea.SubArea> areas = new List<BaseArea.SubArea>();
+		foreach (BaseArea.SubArea area in AreaManager.subAreas)
+		{
+			if (area.enabled)
+			{
+				areas.Add(area);
+			}
+		}
 		AreaCutter.Cut(areas, pointOne, pointTwo, output: split.areaOutput);
 		cutter.DeactivateSplitParents(split.cutterOutput);
 

@@ -10,27 +10,69 @@ namespace UnityEngine
 	public static class Host
 	{
 		public static event Action<string> SceneLoaded;
-		internal static void Loaded(string name) => SceneLoaded?.Invoke(name);
-		public static void Reset() => Engine.Reset();
-		public static void RegisterScene(string name, Action build) => Engine.scenes.Add((name, build));
-		public static void LoadScene(string name) => Engine.Load(name);
+
+		internal static void Loaded(string name)
+		{
+			SceneLoaded?.Invoke(name);
+		}
+
+		public static void Reset()
+		{
+			Engine.Reset();
+		}
+
+		public static void RegisterScene(string name, Action build)
+		{
+			Engine.scenes.Add(new SceneEntry(name, build));
+		}
+
+		public static void LoadScene(string name)
+		{
+			Engine.Load(name);
+		}
+
 		public static void Step(int frames = 1)
 		{
-			for (int i = 0; i < frames; i++) Engine.Frame();
+			for (int i = 0; i < frames; i++)
+			{
+				Engine.Frame();
+			}
 		}
-		public static void SetMouse(float x, float y) => Input.mouse = new Vector3(x, y);
+
+		public static void SetMouse(float x, float y)
+		{
+			Input.mousePoint = new Vector3(x, y);
+		}
+
 		public static void SetMouseButton(int button, bool down)
 		{
-			if (down != Input.held[button]) (down ? Input.down : Input.up)[button] = true;
-			Input.held[button] = down;
+			if (down != Input.buttonsHeld[button])
+			{
+				if (down)
+				{
+					Input.buttonsDown[button] = true;
+				}
+				else
+				{
+					Input.buttonsUp[button] = true;
+				}
+			}
+			Input.buttonsHeld[button] = down;
 		}
-		public static void SetKey(KeyCode key, bool down) => SetKey(Input.Name(key), down);
+
 		public static void SetKey(string name, bool down)
 		{
 			name = name.ToLowerInvariant();
-			if (down && Input.keys.Add(name)) Input.keysDown.Add(name);
-			else if (!down) Input.keys.Remove(name);
+			if (down && Input.keysHeld.Add(name))
+			{
+				Input.keysDown.Add(name);
+			}
+			else if (!down)
+			{
+				Input.keysHeld.Remove(name);
+			}
 		}
+
 		public static void SetScreen(int width, int height)
 		{
 			Screen.width = width;
@@ -38,394 +80,676 @@ namespace UnityEngine
 		}
 	}
 
+	class SceneEntry
+	{
+		public string name;
+		public Action build;
+
+		public SceneEntry(string name, Action build)
+		{
+			this.name = name;
+			this.build = build;
+		}
+	}
+
+	class InvokeEntry
+	{
+		public MonoBehaviour behaviour;
+		public string methodName;
+		public double time;
+
+		public InvokeEntry(MonoBehaviour behaviour, string methodName, double time)
+		{
+			this.behaviour = behaviour;
+			this.methodName = methodName;
+			this.time = time;
+		}
+	}
+
+	class KillEntry
+	{
+		public Object target;
+		public double time;
+
+		public KillEntry(Object target, double time)
+		{
+			this.target = target;
+			this.time = time;
+		}
+	}
+
 	static class Engine
 	{
 		internal const float Step = 1f / 60;
-		internal static double time, real, acc;
-		internal static bool holding;
-		internal static int active = -1;
-		internal static string pending;
-		internal static List<(string name, Action build)> scenes = new List<(string, Action)>();
+		internal static double time;
+		internal static double realTime;
+		internal static double fixedTimeAccumulator;
+		internal static bool buildingScene;
+		internal static int activeSceneIndex = -1;
+		internal static string pendingScene;
+		internal static List<SceneEntry> scenes = new List<SceneEntry>();
 		internal static List<GameObject> objects = new List<GameObject>();
-		internal static List<MonoBehaviour> mbs = new List<MonoBehaviour>();
-		internal static List<Collider2D> cols = new List<Collider2D>();
+		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		internal static List<Collider2D> colliders = new List<Collider2D>();
 		internal static List<Rigidbody2D> bodies = new List<Rigidbody2D>();
-		internal static List<Camera> cams = new List<Camera>();
-		internal static List<Coroutine> cos = new List<Coroutine>();
-		internal static List<(MonoBehaviour m, string n, double t)> invokes = new List<(MonoBehaviour, string, double)>();
-		internal static List<(Object o, double t)> kills = new List<(Object, double)>();
-		static readonly string[] names = { "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate", "OnDisable", "OnDestroy" };
-		static Dictionary<Type, MethodInfo[]> cache = new Dictionary<Type, MethodInfo[]>();
-		const BindingFlags BF = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+		internal static List<Camera> cameras = new List<Camera>();
+		internal static List<Coroutine> coroutines = new List<Coroutine>();
+		internal static List<InvokeEntry> invokes = new List<InvokeEntry>();
+		internal static List<KillEntry> kills = new List<KillEntry>();
+		static readonly string[] messageNames = { "Awake", "OnEnable", "Start", "Update", "FixedUpdate", "LateUpdate", "OnDisable", "OnDestroy" };
+		static Dictionary<Type, MethodInfo[]> messageCache = new Dictionary<Type, MethodInfo[]>();
+		const BindingFlags DeclaredInstanceMembers = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-		internal static void Report(Exception e) => Console.Out.WriteLine(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
-
-		static MethodInfo[] Msgs(Type type)
+		internal static void Report(Exception exception)
 		{
-			if (cache.TryGetValue(type, out MethodInfo[] r)) return r;
-			r = new MethodInfo[names.Length];
-			for (int i = 0; i < names.Length; i++)
+			Exception shown = exception;
+			if (exception is TargetInvocationException && exception.InnerException != null)
 			{
-				for (Type t = type; r[i] == null && t != typeof(MonoBehaviour); t = t.BaseType) r[i] = t.GetMethod(names[i], BF, null, Type.EmptyTypes, null);
+				shown = exception.InnerException;
 			}
-			return cache[type] = r;
+			Console.Out.WriteLine(shown);
 		}
 
-		static void Run(MethodInfo mi, MonoBehaviour m, object[] args)
+		static MethodInfo[] FindMessages(Type type)
+		{
+			MethodInfo[] messages;
+			if (messageCache.TryGetValue(type, out messages))
+			{
+				return messages;
+			}
+			messages = new MethodInfo[messageNames.Length];
+			for (int i = 0; i < messageNames.Length; i++)
+			{
+				for (Type declaring = type; messages[i] == null && declaring != typeof(MonoBehaviour); declaring = declaring.BaseType)
+				{
+					messages[i] = declaring.GetMethod(messageNames[i], DeclaredInstanceMembers, null, Type.EmptyTypes, null);
+				}
+			}
+			messageCache[type] = messages;
+			return messages;
+		}
+
+		static void Run(MethodInfo method, MonoBehaviour behaviour, object[] arguments)
 		{
 			try
 			{
-				if (mi.Invoke(m, args) is IEnumerator e) m.StartCoroutine(e);
-			}
-			catch (Exception e)
-			{
-				Report(e);
-			}
-		}
-
-		internal static void Call(MonoBehaviour m, int i)
-		{
-			if (m.msgs[i] != null) Run(m.msgs[i], m, null);
-		}
-
-		internal static void CallNamed(MonoBehaviour m, string name, object arg)
-		{
-			for (Type t = m.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
-			{
-				foreach (MethodInfo mi in t.GetMethods(BF))
+				if (method.Invoke(behaviour, arguments) is IEnumerator routine)
 				{
-					int n = mi.GetParameters().Length;
-					if (mi.Name == name && n <= 1)
+					behaviour.StartCoroutine(routine);
+				}
+			}
+			catch (Exception exception)
+			{
+				Report(exception);
+			}
+		}
+
+		internal static void Call(MonoBehaviour behaviour, int message)
+		{
+			if (behaviour.messages[message] != null)
+			{
+				Run(behaviour.messages[message], behaviour, null);
+			}
+		}
+
+		internal static void CallNamed(MonoBehaviour behaviour, string name, object argument)
+		{
+			for (Type declaring = behaviour.GetType(); declaring != typeof(MonoBehaviour); declaring = declaring.BaseType)
+			{
+				foreach (MethodInfo method in declaring.GetMethods(DeclaredInstanceMembers))
+				{
+					int parameterCount = method.GetParameters().Length;
+					if (method.Name == name && parameterCount <= 1)
 					{
-						Run(mi, m, n == 1 ? new[] { arg } : null);
+						Run(method, behaviour, parameterCount == 1 ? new[] { argument } : null);
 						return;
 					}
 				}
 			}
 		}
 
-		internal static Component Attach(GameObject g, Component c, bool wake)
+		internal static Component Attach(GameObject gameObject, Component component, bool wake)
 		{
-			c.go = g;
-			g.comps.Add(c);
-			if (c is MonoBehaviour m)
+			component.ownerObject = gameObject;
+			gameObject.components.Add(component);
+			if (component is MonoBehaviour behaviour)
 			{
-				m.msgs = Msgs(c.GetType());
-				mbs.Add(m);
-				if (wake && !holding && g.activeInHierarchy) Wake(m);
-			}
-			else if (c is Collider2D k) cols.Add(k);
-			else if (c is Rigidbody2D b) bodies.Add(b);
-			else if (c is Camera cam) cams.Add(cam);
-			return c;
-		}
-
-		static void Wake(MonoBehaviour m)
-		{
-			if (!m.awoken)
-			{
-				m.awoken = true;
-				Call(m, 0);
-			}
-			if (m.en && !m.on && !m.dead && m.go.activeInHierarchy)
-			{
-				m.on = true;
-				Call(m, 1);
-			}
-		}
-
-		internal static void Sync(GameObject g, bool deep = true)
-		{
-			bool act = g.activeInHierarchy;
-			foreach (Component c in g.comps.ToArray())
-			{
-				if (!(c is MonoBehaviour m) || m.dead) continue;
-				if (act)
+				behaviour.messages = FindMessages(component.GetType());
+				behaviours.Add(behaviour);
+				if (wake && !buildingScene && gameObject.activeInHierarchy)
 				{
-					if (holding || !g.activeInHierarchy) break;
-					Wake(m);
+					Wake(behaviour);
+				}
+			}
+			else if (component is Collider2D collider)
+			{
+				colliders.Add(collider);
+			}
+			else if (component is Rigidbody2D body)
+			{
+				bodies.Add(body);
+			}
+			else if (component is Camera camera)
+			{
+				cameras.Add(camera);
+			}
+			return component;
+		}
+
+		static void Wake(MonoBehaviour behaviour)
+		{
+			if (!behaviour.awoken)
+			{
+				behaviour.awoken = true;
+				Call(behaviour, 0);
+			}
+			if (behaviour.isEnabled && !behaviour.isRunning && !behaviour.destroyed && behaviour.ownerObject.activeInHierarchy)
+			{
+				behaviour.isRunning = true;
+				Call(behaviour, 1);
+			}
+		}
+
+		internal static void Sync(GameObject gameObject, bool deep = true)
+		{
+			bool active = gameObject.activeInHierarchy;
+			foreach (Component component in gameObject.components.ToArray())
+			{
+				if (!(component is MonoBehaviour behaviour) || behaviour.destroyed)
+				{
+					continue;
+				}
+				if (active)
+				{
+					if (buildingScene || !gameObject.activeInHierarchy)
+					{
+						break;
+					}
+					Wake(behaviour);
 				}
 				else
 				{
-					if (m.on)
+					if (behaviour.isRunning)
 					{
-						m.on = false;
-						Call(m, 6);
+						behaviour.isRunning = false;
+						Call(behaviour, 6);
 					}
-					m.StopAllCoroutines();
+					behaviour.StopAllCoroutines();
 				}
 			}
 			if (deep)
 			{
-				foreach (Transform k in g.transform.kids.ToArray()) Sync(k.go);
-			}
-		}
-
-		static void Collect(GameObject g, List<GameObject> l)
-		{
-			l.Add(g);
-			foreach (Transform k in g.transform.kids) Collect(k.go, l);
-		}
-
-		internal static void Kill(Object o)
-		{
-			if (!o) return;
-			if (o is GameObject g)
-			{
-				var l = new List<GameObject>();
-				Collect(g, l);
-				var ms = l.ConvertAll(x => x.comps.FindAll(c => c is MonoBehaviour)).ConvertAll(x => x.ConvertAll(c => (MonoBehaviour)c));
-				ms.ForEach(x => x.ForEach(m => Kill(m, true)));
-				ms.ForEach(x => x.ForEach(m => Kill(m, false)));
-				foreach (GameObject x in l)
+				foreach (Transform child in gameObject.transform.children.ToArray())
 				{
-					x.dead = true;
-					x.comps.ForEach(c => c.dead = true);
+					Sync(child.ownerObject);
 				}
-				g.transform.p?.kids.Remove(g.transform);
 			}
-			else if (o is Component c)
-			{
-				if (c is Transform) return;
-				if (c is MonoBehaviour m)
-				{
-					Kill(m, true);
-					Kill(m, false);
-				}
-				c.dead = true;
-				c.go.comps.Remove(c);
-			}
-			else o.dead = true;
 		}
 
-		static void Kill(MonoBehaviour m, bool disable)
+		static void Collect(GameObject gameObject, List<GameObject> family)
 		{
-			if (m.dead) return;
-			if (disable && m.on)
+			family.Add(gameObject);
+			foreach (Transform child in gameObject.transform.children)
 			{
-				m.on = false;
-				Call(m, 6);
+				Collect(child.ownerObject, family);
+			}
+		}
+
+		internal static void Kill(Object target)
+		{
+			if (!target)
+			{
+				return;
+			}
+			if (target is GameObject gameObject)
+			{
+				List<GameObject> family = new List<GameObject>();
+				Collect(gameObject, family);
+				List<MonoBehaviour> familyBehaviours = new List<MonoBehaviour>();
+				foreach (GameObject member in family)
+				{
+					foreach (Component component in member.components)
+					{
+						if (component is MonoBehaviour behaviour)
+						{
+							familyBehaviours.Add(behaviour);
+						}
+					}
+				}
+				foreach (MonoBehaviour behaviour in familyBehaviours)
+				{
+					Kill(behaviour, true);
+				}
+				foreach (MonoBehaviour behaviour in familyBehaviours)
+				{
+					Kill(behaviour, false);
+				}
+				foreach (GameObject member in family)
+				{
+					member.destroyed = true;
+					foreach (Component component in member.components)
+					{
+						component.destroyed = true;
+					}
+				}
+				Transform parent = gameObject.transform.parentTransform;
+				if ((object)parent != null)
+				{
+					parent.children.Remove(gameObject.transform);
+				}
+			}
+			else if (target is Component component)
+			{
+				if (component is Transform)
+				{
+					return;
+				}
+				if (component is MonoBehaviour behaviour)
+				{
+					Kill(behaviour, true);
+					Kill(behaviour, false);
+				}
+				component.destroyed = true;
+				component.ownerObject.components.Remove(component);
+			}
+			else
+			{
+				target.destroyed = true;
+			}
+		}
+
+		static void Kill(MonoBehaviour behaviour, bool disable)
+		{
+			if (behaviour.destroyed)
+			{
+				return;
+			}
+			if (disable && behaviour.isRunning)
+			{
+				behaviour.isRunning = false;
+				Call(behaviour, 6);
 			}
 			else if (!disable)
 			{
-				m.StopAllCoroutines();
-				if (m.awoken) Call(m, 7);
+				behaviour.StopAllCoroutines();
+				if (behaviour.awoken)
+				{
+					Call(behaviour, 7);
+				}
+			}
+		}
+
+		static void RemoveDestroyed<T>(List<T> list) where T : Object
+		{
+			for (int i = list.Count - 1; i >= 0; i--)
+			{
+				if (list[i].destroyed)
+				{
+					list.RemoveAt(i);
+				}
 			}
 		}
 
 		static void Purge()
 		{
-			foreach (Coroutine c in cos)
+			foreach (Coroutine coroutine in coroutines)
 			{
-				if (c.done) c.owner.cos.Remove(c);
+				if (coroutine.done)
+				{
+					coroutine.owner.coroutines.Remove(coroutine);
+				}
 			}
-			cos.RemoveAll(c => c.done);
-			objects.RemoveAll(x => x.dead);
-			mbs.RemoveAll(x => x.dead);
-			cols.RemoveAll(x => x.dead);
-			bodies.RemoveAll(x => x.dead);
-			cams.RemoveAll(x => x.dead);
-			invokes.RemoveAll(x => x.m.dead);
+			for (int i = coroutines.Count - 1; i >= 0; i--)
+			{
+				if (coroutines[i].done)
+				{
+					coroutines.RemoveAt(i);
+				}
+			}
+			RemoveDestroyed(objects);
+			RemoveDestroyed(behaviours);
+			RemoveDestroyed(colliders);
+			RemoveDestroyed(bodies);
+			RemoveDestroyed(cameras);
+			for (int i = invokes.Count - 1; i >= 0; i--)
+			{
+				if (invokes[i].behaviour.destroyed)
+				{
+					invokes.RemoveAt(i);
+				}
+			}
 		}
 
-		static void Phase(int k)
+		static void Phase(int message)
 		{
-			int n = mbs.Count;
-			for (int i = 0; i < n; i++)
+			int count = behaviours.Count;
+			for (int i = 0; i < count; i++)
 			{
-				MonoBehaviour m = mbs[i];
-				if (m.dead || !m.on) continue;
-				if (!m.started)
+				MonoBehaviour behaviour = behaviours[i];
+				if (behaviour.destroyed || !behaviour.isRunning)
 				{
-					m.started = true;
-					Call(m, 2);
-					if (k < 0 || m.dead || !m.on) continue;
+					continue;
 				}
-				if (k >= 0) Call(m, k);
+				if (!behaviour.started)
+				{
+					behaviour.started = true;
+					Call(behaviour, 2);
+					if (message < 0 || behaviour.destroyed || !behaviour.isRunning)
+					{
+						continue;
+					}
+				}
+				if (message >= 0)
+				{
+					Call(behaviour, message);
+				}
 			}
 		}
 
 		internal static void Frame()
 		{
 			Time.frameCount++;
-			float dt = Time.deltaTime;
-			time += dt;
-			real += Step;
+			float deltaTime = Time.deltaTime;
+			time += deltaTime;
+			realTime += Step;
 			Phase(-1);
-			for (acc += dt; acc >= Time.fixedDeltaTime - 1e-7; acc -= Time.fixedDeltaTime)
+			for (fixedTimeAccumulator += deltaTime; fixedTimeAccumulator >= Time.fixedDeltaTime - 1e-7; fixedTimeAccumulator -= Time.fixedDeltaTime)
 			{
-				Time.inFixed = true;
+				Time.inFixedStep = true;
 				Phase(4);
-				foreach (Rigidbody2D b in bodies.ToArray()) b.Step(Time.fixedDeltaTime);
-				Time.inFixed = false;
+				foreach (Rigidbody2D body in bodies.ToArray())
+				{
+					body.Step(Time.fixedDeltaTime);
+				}
+				Time.inFixedStep = false;
 			}
 			Phase(3);
-			foreach (Coroutine c in cos.ToArray())
+			foreach (Coroutine coroutine in coroutines.ToArray())
 			{
-				if (c.done) continue;
-				if (c.owner.dead || !c.owner.go.activeInHierarchy) c.done = true;
-				else if (c.Ready) c.Run();
+				if (coroutine.done)
+				{
+					continue;
+				}
+				if (coroutine.owner.destroyed || !coroutine.owner.ownerObject.activeInHierarchy)
+				{
+					coroutine.done = true;
+				}
+				else if (coroutine.Ready)
+				{
+					coroutine.Run();
+				}
 			}
-			foreach (var i in invokes.ToArray())
+			foreach (InvokeEntry invoke in invokes.ToArray())
 			{
-				if (i.t > time + 1e-9 || !invokes.Remove(i)) continue;
-				if (!i.m.dead) CallNamed(i.m, i.n, null);
+				if (invoke.time > time + 1e-9 || !invokes.Remove(invoke))
+				{
+					continue;
+				}
+				if (!invoke.behaviour.destroyed)
+				{
+					CallNamed(invoke.behaviour, invoke.methodName, null);
+				}
 			}
 			Phase(5);
-			foreach (var k in kills.ToArray())
+			foreach (KillEntry kill in kills.ToArray())
 			{
-				if (k.t <= time + 1e-9 && kills.Remove(k)) Kill(k.o);
+				if (kill.time <= time + 1e-9 && kills.Remove(kill))
+				{
+					Kill(kill.target);
+				}
 			}
 			Purge();
-			if (pending != null)
+			if (pendingScene != null)
 			{
-				string p = pending;
-				pending = null;
-				Load(p);
+				string sceneName = pendingScene;
+				pendingScene = null;
+				Load(sceneName);
 			}
 			Input.Clear(false);
 		}
 
 		internal static void Load(string name)
 		{
-			int i = scenes.FindIndex(s => s.name == name);
-			if (i < 0)
+			int index = -1;
+			for (int i = 0; i < scenes.Count; i++)
+			{
+				if (scenes[i].name == name)
+				{
+					index = i;
+					break;
+				}
+			}
+			if (index < 0)
 			{
 				Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been registered");
 				return;
 			}
-			foreach (GameObject g in objects.ToArray())
+			foreach (GameObject gameObject in objects.ToArray())
 			{
-				if (!g.dead && g.transform.p == null && !g.keep) Kill(g);
+				if (!gameObject.destroyed && gameObject.transform.parentTransform == null && !gameObject.keepOnLoad)
+				{
+					Kill(gameObject);
+				}
 			}
 			Purge();
-			active = i;
-			holding = true;
+			activeSceneIndex = index;
+			buildingScene = true;
 			try
 			{
-				scenes[i].build();
+				scenes[index].build();
 			}
-			catch (Exception e)
+			catch (Exception exception)
 			{
-				Report(e);
+				Report(exception);
 			}
 			finally
 			{
-				holding = false;
+				buildingScene = false;
 			}
-			foreach (GameObject g in objects.ToArray())
+			foreach (GameObject gameObject in objects.ToArray())
 			{
-				if (!g.dead && g.activeInHierarchy) Sync(g, false);
+				if (!gameObject.destroyed && gameObject.activeInHierarchy)
+				{
+					Sync(gameObject, false);
+				}
 			}
 			Host.Loaded(name);
 		}
 
 		internal static void Reset()
 		{
-			foreach (GameObject g in objects.ToArray())
+			foreach (GameObject gameObject in objects.ToArray())
 			{
-				if (!g.dead && g.transform.p == null) Kill(g);
+				if (!gameObject.destroyed && gameObject.transform.parentTransform == null)
+				{
+					Kill(gameObject);
+				}
 			}
 			Purge();
 			objects.Clear();
-			cos.Clear();
+			coroutines.Clear();
 			invokes.Clear();
 			kills.Clear();
 			scenes.Clear();
-			pending = null;
-			active = -1;
-			holding = Time.inFixed = false;
-			time = real = acc = 0;
+			pendingScene = null;
+			activeSceneIndex = -1;
+			buildingScene = false;
+			Time.inFixedStep = false;
+			time = 0;
+			realTime = 0;
+			fixedTimeAccumulator = 0;
 			Time.frameCount = 0;
 			Time.timeScale = 1;
 			Time.fixedDeltaTime = 0.02f;
 			Host.SetScreen(1024, 768);
 			Input.Clear(true);
-			Random.rng = new System.Random(12345);
+			Random.generator = new System.Random(12345);
 		}
 
 		internal static Object Clone(Object original)
 		{
-			if (original is Mesh mesh) return mesh.Clone();
-			GameObject src = original as GameObject ?? ((Component)original).go;
-			var map = new Dictionary<Object, Object>();
-			GameObject root = Dup(src, null, map);
-			root.name = src.name + "(Clone)";
-			root.transform.localPosition = src.transform.position;
-			root.transform.localRotation = src.transform.rotation;
-			foreach (var kv in map)
+			if (original is Mesh mesh)
 			{
-				if (kv.Key is Component c && !(c is Transform)) Copy(c, kv.Value, map, 0);
+				return mesh.Clone();
 			}
-			if (!holding) Sync(root);
+			GameObject source;
+			if (original is GameObject originalObject)
+			{
+				source = originalObject;
+			}
+			else
+			{
+				source = ((Component)original).ownerObject;
+			}
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			GameObject root = Duplicate(source, null, map);
+			root.name = source.name + "(Clone)";
+			root.transform.localPosition = source.transform.position;
+			root.transform.localRotation = source.transform.rotation;
+			foreach (KeyValuePair<Object, Object> pair in map)
+			{
+				if (pair.Key is Component component && !(component is Transform))
+				{
+					CopyFields(component, pair.Value, map, 0);
+				}
+			}
+			if (!buildingScene)
+			{
+				Sync(root);
+			}
 			return map[original];
 		}
 
-		static GameObject Dup(GameObject s, Transform parent, Dictionary<Object, Object> map)
+		static GameObject Duplicate(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
-			var g = new GameObject(s.name) { layer = s.layer, active = s.active };
-			Transform t = g.transform, st = s.transform;
-			map[s] = g;
-			map[st] = t;
-			t.localPosition = st.localPosition;
-			t.localRotation = st.localRotation;
-			t.localScale = st.localScale;
-			t.p = parent;
-			parent?.kids.Add(t);
-			foreach (Component c in s.comps)
+			GameObject copy = new GameObject(source.name);
+			copy.layer = source.layer;
+			copy.active = source.active;
+			Transform copyTransform = copy.transform;
+			Transform sourceTransform = source.transform;
+			map[source] = copy;
+			map[sourceTransform] = copyTransform;
+			copyTransform.localPosition = sourceTransform.localPosition;
+			copyTransform.localRotation = sourceTransform.localRotation;
+			copyTransform.localScale = sourceTransform.localScale;
+			copyTransform.parentTransform = parent;
+			if ((object)parent != null)
 			{
-				if (!(c is Transform) && !c.dead) map[c] = Attach(g, (Component)Activator.CreateInstance(c.GetType(), true), false);
+				parent.children.Add(copyTransform);
 			}
-			foreach (Transform k in st.kids) Dup(k.go, t, map);
-			return g;
-		}
-
-		static bool Eng(Type t) => t.Assembly == typeof(Object).Assembly;
-
-		static bool Ser(Type t)
-		{
-			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
-			if (t.IsArray) return t.GetArrayRank() == 1 && Ser(t.GetElementType());
-			if (t.IsGenericType) return t.GetGenericTypeDefinition() == typeof(List<>) && Ser(t.GetGenericArguments()[0]);
-			if (Eng(t)) return t.IsValueType;
-			return t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !typeof(Delegate).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
-		}
-
-		static void Copy(object s, object d, Dictionary<Object, Object> map, int depth)
-		{
-			if (s is Behaviour b) ((Behaviour)d).en = b.en;
-			bool eng = Eng(s.GetType());
-			for (Type t = s.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+			foreach (Component component in source.components)
 			{
-				foreach (FieldInfo f in t.GetFields(BF))
+				if (!(component is Transform) && !component.destroyed)
 				{
-					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || f.IsLiteral) continue;
-					if (eng || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Ser(f.FieldType)) f.SetValue(d, Val(f.GetValue(s), f.FieldType, map, depth));
+					Component componentCopy = Attach(copy, (Component)Activator.CreateInstance(component.GetType(), true), false);
+					map[component] = componentCopy;
+				}
+			}
+			foreach (Transform child in sourceTransform.children)
+			{
+				Duplicate(child.ownerObject, copyTransform, map);
+			}
+			return copy;
+		}
+
+		static bool IsEngineType(Type type)
+		{
+			return type.Assembly == typeof(Object).Assembly;
+		}
+
+		static bool IsSerializable(Type type)
+		{
+			if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type))
+			{
+				return true;
+			}
+			if (type.IsArray)
+			{
+				return type.GetArrayRank() == 1 && IsSerializable(type.GetElementType());
+			}
+			if (type.IsGenericType)
+			{
+				return type.GetGenericTypeDefinition() == typeof(List<>) && IsSerializable(type.GetGenericArguments()[0]);
+			}
+			if (IsEngineType(type))
+			{
+				return type.IsValueType;
+			}
+			return type.IsDefined(typeof(SerializableAttribute), false) && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly;
+		}
+
+		static void CopyFields(object source, object destination, Dictionary<Object, Object> map, int depth)
+		{
+			if (source is Behaviour sourceBehaviour)
+			{
+				((Behaviour)destination).isEnabled = sourceBehaviour.isEnabled;
+			}
+			bool isEngine = IsEngineType(source.GetType());
+			for (Type declaring = source.GetType(); declaring != typeof(MonoBehaviour) && declaring != typeof(Behaviour) && declaring != typeof(Component) && declaring != typeof(object); declaring = declaring.BaseType)
+			{
+				foreach (FieldInfo field in declaring.GetFields(DeclaredInstanceMembers))
+				{
+					if (field.IsDefined(typeof(NonSerializedAttribute)) || field.IsInitOnly || field.IsLiteral)
+					{
+						continue;
+					}
+					if (isEngine || (field.IsPublic || field.IsDefined(typeof(SerializeField))) && IsSerializable(field.FieldType))
+					{
+						field.SetValue(destination, CloneValue(field.GetValue(source), field.FieldType, map, depth));
+					}
 				}
 			}
 		}
 
-		static object Val(object v, Type t, Dictionary<Object, Object> map, int depth)
+		static object CloneValue(object value, Type type, Dictionary<Object, Object> map, int depth)
 		{
-			if (v == null || t.IsPrimitive || t.IsEnum || v is string) return v;
-			if (v is Object o) return map.TryGetValue(o, out Object c) ? c : o;
-			if (v is Array a)
+			if (value == null || type.IsPrimitive || type.IsEnum || value is string)
 			{
-				Type et = t.GetElementType();
-				Array r = Array.CreateInstance(et, a.Length);
-				for (int i = 0; i < a.Length; i++) r.SetValue(Val(a.GetValue(i), et, map, depth), i);
-				return r;
+				return value;
 			}
-			if (v is IList l)
+			if (value is Object original)
 			{
-				var r = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object x in l) r.Add(Val(x, t.GetGenericArguments()[0], map, depth));
-				return r;
+				Object clone;
+				if (map.TryGetValue(original, out clone))
+				{
+					return clone;
+				}
+				return original;
 			}
-			if (Eng(t) || depth > 7) return v;
-			object n = t.IsValueType || t.GetConstructor(BF, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
-			Copy(v, n, map, depth + 1);
-			return n;
+			if (value is Array array)
+			{
+				Type elementType = type.GetElementType();
+				Array result = Array.CreateInstance(elementType, array.Length);
+				for (int i = 0; i < array.Length; i++)
+				{
+					result.SetValue(CloneValue(array.GetValue(i), elementType, map, depth), i);
+				}
+				return result;
+			}
+			if (value is IList list)
+			{
+				IList result = (IList)Activator.CreateInstance(value.GetType());
+				foreach (object item in list)
+				{
+					result.Add(CloneValue(item, type.GetGenericArguments()[0], map, depth));
+				}
+				return result;
+			}
+			if (IsEngineType(type) || depth > 7)
+			{
+				return value;
+			}
+			object copy;
+			if (type.IsValueType || type.GetConstructor(DeclaredInstanceMembers, null, Type.EmptyTypes, null) != null)
+			{
+				copy = Activator.CreateInstance(type, true);
+			}
+			else
+			{
+				copy = RuntimeHelpers.GetUninitializedObject(type);
+			}
+			CopyFields(value, copy, map, depth + 1);
+			return copy;
 		}
 	}
 }
@@ -440,12 +764,29 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		public static void LoadScene(string sceneName) => Engine.pending = sceneName;
+		public static void LoadScene(string sceneName)
+		{
+			Engine.pendingScene = sceneName;
+		}
+
 		public static void LoadScene(int sceneBuildIndex)
 		{
-			if (sceneBuildIndex >= 0 && sceneBuildIndex < Engine.scenes.Count) Engine.pending = Engine.scenes[sceneBuildIndex].name;
-			else Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded");
+			if (sceneBuildIndex >= 0 && sceneBuildIndex < Engine.scenes.Count)
+			{
+				Engine.pendingScene = Engine.scenes[sceneBuildIndex].name;
+			}
+			else
+			{
+				Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded");
+			}
 		}
-		public static Scene GetActiveScene() => new Scene { name = Engine.active < 0 ? "" : Engine.scenes[Engine.active].name, buildIndex = Engine.active };
+
+		public static Scene GetActiveScene()
+		{
+			Scene scene = new Scene();
+			scene.name = Engine.activeSceneIndex < 0 ? "" : Engine.scenes[Engine.activeSceneIndex].name;
+			scene.buildIndex = Engine.activeSceneIndex;
+			return scene;
+		}
 	}
 }

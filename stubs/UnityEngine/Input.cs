@@ -5,46 +5,83 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt
+		R,
+		RightShift,
+		LeftShift
 	}
 
 	public static class Input
 	{
-		internal static Vector3 mouse;
-		internal static bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		internal static HashSet<string> keys = new HashSet<string>(), keysDown = new HashSet<string>();
-		public static Vector3 mousePosition => mouse;
-		public static bool GetMouseButton(int button) => held[button];
-		public static bool GetMouseButtonDown(int button) => down[button];
-		public static bool GetMouseButtonUp(int button) => up[button];
-		public static bool GetKey(string name) => keys.Contains(name);
-		public static bool GetKey(KeyCode key) => keys.Contains(Name(key));
-		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(Name(key));
-		internal static string Name(KeyCode k)
+		internal static Vector3 mousePoint;
+		internal static bool[] buttonsHeld = new bool[3];
+		internal static bool[] buttonsDown = new bool[3];
+		internal static bool[] buttonsUp = new bool[3];
+		internal static HashSet<string> keysHeld = new HashSet<string>();
+		internal static HashSet<string> keysDown = new HashSet<string>();
+
+		public static Vector3 mousePosition
 		{
-			string s = k.ToString();
-			if (s.StartsWith("Alpha")) return s.Substring(5);
-			if (s.EndsWith("Arrow")) return s.Substring(0, s.Length - 5).ToLowerInvariant();
-			foreach (string m in new[] { "Shift", "Control", "Alt" })
-			{
-				if (s.EndsWith(m) && s.Length > m.Length) return (s.Substring(0, s.Length - m.Length) + " " + (m == "Control" ? "ctrl" : m)).ToLowerInvariant();
-			}
-			return s.ToLowerInvariant();
+			get { return mousePoint; }
 		}
+
+		public static bool GetMouseButton(int button)
+		{
+			return buttonsHeld[button];
+		}
+
+		public static bool GetMouseButtonDown(int button)
+		{
+			return buttonsDown[button];
+		}
+
+		public static bool GetMouseButtonUp(int button)
+		{
+			return buttonsUp[button];
+		}
+
+		public static bool GetKey(string name)
+		{
+			return keysHeld.Contains(name);
+		}
+
+		public static bool GetKey(KeyCode key)
+		{
+			return keysHeld.Contains(KeyName(key));
+		}
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return keysDown.Contains(KeyName(key));
+		}
+
+		internal static string KeyName(KeyCode key)
+		{
+			string codeName = key.ToString();
+			if (codeName.EndsWith("Shift"))
+			{
+				return (codeName.Substring(0, codeName.Length - "Shift".Length) + " Shift").ToLowerInvariant();
+			}
+			return codeName.ToLowerInvariant();
+		}
+
 		internal static void Clear(bool all)
 		{
 			keysDown.Clear();
 			for (int i = 0; i < 3; i++)
 			{
-				down[i] = up[i] = false;
-				if (all) held[i] = false;
+				buttonsDown[i] = false;
+				buttonsUp[i] = false;
+				if (all)
+				{
+					buttonsHeld[i] = false;
+				}
 			}
-			if (!all) return;
-			keys.Clear();
-			mouse = new Vector3(Screen.width / 2f, Screen.height / 2f);
+			if (!all)
+			{
+				return;
+			}
+			keysHeld.Clear();
+			mousePoint = new Vector3(Screen.width / 2f, Screen.height / 2f);
 		}
 	}
 
@@ -56,13 +93,30 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static bool inFixed;
+		internal static bool inFixedStep;
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float deltaTime => inFixed ? fixedDeltaTime : Engine.Step * timeScale;
-		public static float unscaledDeltaTime => Engine.Step;
-		public static float time => (float)Engine.time;
-		public static float realtimeSinceStartup => (float)Engine.real;
+
+		public static float deltaTime
+		{
+			get { return inFixedStep ? fixedDeltaTime : Engine.Step * timeScale; }
+		}
+
+		public static float unscaledDeltaTime
+		{
+			get { return Engine.Step; }
+		}
+
+		public static float time
+		{
+			get { return (float)Engine.time; }
+		}
+
+		public static float realtimeSinceStartup
+		{
+			get { return (float)Engine.realTime; }
+		}
+
 		public static int frameCount { get; internal set; }
 	}
 
@@ -70,18 +124,34 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5;
-		public static Camera main => Engine.cams.Find(c => !c.dead && c.en && c.go.activeInHierarchy);
-		public Vector3 ScreenToWorldPoint(Vector3 p)
+
+		public static Camera main
 		{
-			Vector3 c = transform.position;
-			float k = orthographicSize / (Screen.height / 2f);
-			return new Vector3(c.x + (p.x - Screen.width / 2f) * k, c.y + (p.y - Screen.height / 2f) * k, c.z + p.z);
+			get
+			{
+				foreach (Camera camera in Engine.cameras)
+				{
+					if (!camera.destroyed && camera.isEnabled && camera.ownerObject.activeInHierarchy)
+					{
+						return camera;
+					}
+				}
+				return null;
+			}
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p)
+
+		public Vector3 ScreenToWorldPoint(Vector3 point)
 		{
-			Vector3 c = transform.position;
-			float k = (Screen.height / 2f) / orthographicSize;
-			return new Vector3(Screen.width / 2f + (p.x - c.x) * k, Screen.height / 2f + (p.y - c.y) * k, p.z - c.z);
+			Vector3 cameraPosition = transform.position;
+			float unitsPerPixel = orthographicSize / (Screen.height / 2f);
+			return new Vector3(cameraPosition.x + (point.x - Screen.width / 2f) * unitsPerPixel, cameraPosition.y + (point.y - Screen.height / 2f) * unitsPerPixel, cameraPosition.z + point.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 point)
+		{
+			Vector3 cameraPosition = transform.position;
+			float pixelsPerUnit = (Screen.height / 2f) / orthographicSize;
+			return new Vector3(Screen.width / 2f + (point.x - cameraPosition.x) * pixelsPerUnit, Screen.height / 2f + (point.y - cameraPosition.y) * pixelsPerUnit, point.z - cameraPosition.z);
 		}
 	}
 }

@@ -6,107 +6,133 @@ namespace UnityEngine
 {
 	public class Mesh : Object
 	{
-		Vector3[] v = new Vector3[0];
-		Vector2[] u = new Vector2[0];
-		Color32[] c = new Color32[0];
-		List<int[]> subs = new List<int[]> { new int[0] };
-		static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
+		Vector3[] vertexArray = new Vector3[0];
+		Vector2[] uvArray = new Vector2[0];
+		Color32[] colorArray = new Color32[0];
+		List<int[]> subMeshes = new List<int[]> { new int[0] };
+
+		static T[] CopyArray<T>(T[] array)
+		{
+			return array == null ? new T[0] : (T[])array.Clone();
+		}
+
 		public Vector3[] vertices
 		{
-			get { return Copy(v); }
-			set { v = Copy(value); }
+			get { return CopyArray(vertexArray); }
+			set { vertexArray = CopyArray(value); }
 		}
+
 		public Vector2[] uv
 		{
-			get { return Copy(u); }
-			set { u = Copy(value); }
+			get { return CopyArray(uvArray); }
+			set { uvArray = CopyArray(value); }
 		}
+
 		public Color32[] colors32
 		{
-			get { return Copy(c); }
-			set { c = Copy(value); }
+			get { return CopyArray(colorArray); }
+			set { colorArray = CopyArray(value); }
 		}
+
 		public int[] triangles
 		{
 			get
 			{
-				var l = new List<int>();
-				subs.ForEach(l.AddRange);
-				return l.ToArray();
+				List<int> all = new List<int>();
+				foreach (int[] subMesh in subMeshes)
+				{
+					all.AddRange(subMesh);
+				}
+				return all.ToArray();
 			}
-			set { subs = new List<int[]> { Copy(value) }; }
+			set { subMeshes = new List<int[]> { CopyArray(value) }; }
 		}
+
 		public int subMeshCount
 		{
-			get { return subs.Count; }
+			get { return subMeshes.Count; }
 			set
 			{
-				while (subs.Count > Math.Max(value, 1)) subs.RemoveAt(subs.Count - 1);
-				while (subs.Count < value) subs.Add(new int[0]);
+				while (subMeshes.Count > Math.Max(value, 1))
+				{
+					subMeshes.RemoveAt(subMeshes.Count - 1);
+				}
+				while (subMeshes.Count < value)
+				{
+					subMeshes.Add(new int[0]);
+				}
 			}
 		}
-		public int[] GetTriangles(int submesh) => Copy(subs[submesh]);
+
+		public int[] GetTriangles(int submesh)
+		{
+			return CopyArray(subMeshes[submesh]);
+		}
+
 		public void Clear()
 		{
-			v = new Vector3[0];
-			u = new Vector2[0];
-			c = new Color32[0];
-			subs = new List<int[]> { new int[0] };
+			vertexArray = new Vector3[0];
+			uvArray = new Vector2[0];
+			colorArray = new Color32[0];
+			subMeshes = new List<int[]> { new int[0] };
 		}
+
 		public Bounds bounds { get; set; }
+
 		public void RecalculateBounds()
 		{
-			if (v.Length == 0)
+			if (vertexArray.Length == 0)
 			{
 				bounds = default;
 				return;
 			}
-			var b = new Bounds(v[0], Vector3.zero);
-			foreach (Vector3 p in v) b.Encapsulate(p);
-			bounds = b;
+			Bounds meshBounds = new Bounds(vertexArray[0], Vector3.zero);
+			foreach (Vector3 vertex in vertexArray)
+			{
+				meshBounds.Encapsulate(vertex);
+			}
+			bounds = meshBounds;
 		}
-		internal Mesh Clone() => new Mesh { name = name, v = Copy(v), u = Copy(u), c = Copy(c), subs = subs.ConvertAll(Copy), bounds = bounds };
+
+		internal Mesh Clone()
+		{
+			Mesh copy = new Mesh();
+			copy.name = name;
+			copy.vertexArray = CopyArray(vertexArray);
+			copy.uvArray = CopyArray(uvArray);
+			copy.colorArray = CopyArray(colorArray);
+			copy.subMeshes = subMeshes.ConvertAll(CopyArray);
+			copy.bounds = bounds;
+			return copy;
+		}
 	}
 
 	public class MeshFilter : Component
 	{
-		Mesh m;
-		[NonSerialized] bool own;
+		Mesh currentMesh;
+
 		public Mesh sharedMesh
 		{
-			get { return m; }
-			set
-			{
-				m = value;
-				own = false;
-			}
-		}
-		public Mesh mesh
-		{
-			get
-			{
-				if (!own) m = m == null ? new Mesh() : m.Clone();
-				own = true;
-				return m;
-			}
-			set { sharedMesh = value; }
+			get { return currentMesh; }
+			set { currentMesh = value; }
 		}
 	}
 
 	public class Renderer : Component
 	{
-		Material[] mats = new Material[0];
-		public bool enabled = true;
+		Material[] materials = new Material[0];
 		public int sortingLayerID, sortingOrder;
+
 		public Material sharedMaterial
 		{
-			get { return mats.Length > 0 ? mats[0] : null; }
-			set { mats = new[] { value }; }
+			get { return materials.Length > 0 ? materials[0] : null; }
+			set { materials = new[] { value }; }
 		}
+
 		public Material[] sharedMaterials
 		{
-			get { return (Material[])mats.Clone(); }
-			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
+			get { return (Material[])materials.Clone(); }
+			set { materials = value == null ? new Material[0] : (Material[])value.Clone(); }
 		}
 	}
 

@@ -7,151 +7,288 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int ids;
-		int id = ++ids;
-		string n = "";
-		internal bool dead;
+		static int lastId;
+		int id = ++lastId;
+		string objectName = "";
+		internal bool destroyed;
+
 		public virtual string name
 		{
-			get { return n; }
-			set { n = value; }
+			get { return objectName; }
+			set { objectName = value; }
 		}
-		static bool Null(Object o) => (object)o == null || o.dead;
-		public static bool operator ==(Object a, Object b) => Null(a) || Null(b) ? Null(a) && Null(b) : ReferenceEquals(a, b);
-		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => !Null(o);
-		public override bool Equals(object o) => (o == null || o is Object) && this == o as Object;
-		public override int GetHashCode() => id;
-		public override string ToString() => name + " (" + GetType().FullName + ")";
-		public static void Destroy(Object o, float t = 0)
+
+		static bool IsNull(Object target)
 		{
-			if (o) Engine.kills.Add((o, Time.time + t));
+			return (object)target == null || target.destroyed;
 		}
-		public static void DontDestroyOnLoad(Object o)
+
+		public static bool operator ==(Object a, Object b)
 		{
-			Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-			while (t && t.p) t = t.p;
-			if (t) t.go.keep = true;
+			if (IsNull(a) || IsNull(b))
+			{
+				return IsNull(a) && IsNull(b);
+			}
+			return ReferenceEquals(a, b);
 		}
-		public static Object Instantiate(Object original) => Engine.Clone(original);
-		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
+
+		public static bool operator !=(Object a, Object b)
+		{
+			return !(a == b);
+		}
+
+		public static implicit operator bool(Object target)
+		{
+			return !IsNull(target);
+		}
+
+		public override bool Equals(object other)
+		{
+			return (other == null || other is Object) && this == other as Object;
+		}
+
+		public override int GetHashCode()
+		{
+			return id;
+		}
+
+		public override string ToString()
+		{
+			return name + " (" + GetType().FullName + ")";
+		}
+
+		public static void Destroy(Object target, float delay = 0)
+		{
+			if (target)
+			{
+				Engine.kills.Add(new KillEntry(target, Time.time + delay));
+			}
+		}
+
+		public static void DontDestroyOnLoad(Object target)
+		{
+			Transform root = null;
+			if (target is GameObject gameObject)
+			{
+				root = gameObject.transform;
+			}
+			else if (target is Component component)
+			{
+				root = component.transform;
+			}
+			while (root && root.parentTransform)
+			{
+				root = root.parentTransform;
+			}
+			if (root)
+			{
+				root.ownerObject.keepOnLoad = true;
+			}
+		}
+
+		public static T Instantiate<T>(T original) where T : Object
+		{
+			return (T)Engine.Clone(original);
+		}
+
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			T[] a = FindObjectsOfType<T>();
-			return a.Length > 0 ? a[0] : null;
+			T[] found = FindObjectsOfType<T>();
+			return found.Length > 0 ? found[0] : null;
 		}
+
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			var l = new List<T>();
-			foreach (GameObject g in Engine.objects)
+			List<T> found = new List<T>();
+			foreach (GameObject gameObject in Engine.objects)
 			{
-				if (g.dead || !g.activeInHierarchy) continue;
-				if (g is T gt) l.Add(gt);
-				foreach (Component c in g.comps)
+				if (gameObject.destroyed || !gameObject.activeInHierarchy)
 				{
-					if (c is T t && !c.dead) l.Add(t);
+					continue;
+				}
+				if (gameObject is T matchingObject)
+				{
+					found.Add(matchingObject);
+				}
+				foreach (Component component in gameObject.components)
+				{
+					if (component is T matchingComponent && !component.destroyed)
+					{
+						found.Add(matchingComponent);
+					}
 				}
 			}
-			return l.ToArray();
+			return found.ToArray();
 		}
 	}
 
 	public class GameObject : Object
 	{
-		internal List<Component> comps = new List<Component>();
-		internal bool active = true, keep;
+		internal List<Component> components = new List<Component>();
+		internal bool active = true;
+		internal bool keepOnLoad;
 		public int layer;
+
 		public GameObject() : this("New Game Object")
 		{
 		}
+
 		public GameObject(string name)
 		{
 			this.name = name;
 			Engine.Attach(this, new Transform(), false);
 			Engine.objects.Add(this);
 		}
-		public Transform transform => (Transform)comps[0];
-		public GameObject gameObject => this;
-		public bool activeSelf => active;
-		public bool activeInHierarchy => active && (transform.p == null || transform.p.gameObject.activeInHierarchy);
+
+		public Transform transform
+		{
+			get { return (Transform)components[0]; }
+		}
+
+		public bool activeSelf
+		{
+			get { return active; }
+		}
+
+		public bool activeInHierarchy
+		{
+			get { return active && (transform.parentTransform == null || transform.parentTransform.gameObject.activeInHierarchy); }
+		}
+
 		public void SetActive(bool value)
 		{
-			if (active == value || dead) return;
+			if (active == value || destroyed)
+			{
+				return;
+			}
 			active = value;
 			Engine.Sync(this);
 		}
-		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(Type t) => dead ? null : Engine.Attach(this, (Component)Activator.CreateInstance(t, true), true);
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		public Component AddComponent(Type componentType)
+		{
+			if (destroyed)
+			{
+				return null;
+			}
+			return Engine.Attach(this, (Component)Activator.CreateInstance(componentType, true), true);
+		}
+
 		public T GetComponent<T>()
 		{
-			foreach (Component c in comps)
+			foreach (Component component in components)
 			{
-				if (c is T t) return t;
+				if (component is T match)
+				{
+					return match;
+				}
 			}
 			return default;
 		}
-		public Component GetComponent(Type t) => comps.Find(c => t.IsInstanceOfType(c));
-		public T[] GetComponents<T>() => Get<T>(false, false).ToArray();
-		public T GetComponentInChildren<T>(bool includeInactive = false)
+
+		public T[] GetComponents<T>()
 		{
-			var l = Get<T>(true, includeInactive);
-			return l.Count > 0 ? l[0] : default;
+			return FindComponents<T>(false, false).ToArray();
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Get<T>(true, includeInactive).ToArray();
-		List<T> Get<T>(bool deep, bool inactive, List<T> l = null)
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
-			l = l ?? new List<T>();
-			if (deep && !inactive && !activeInHierarchy) return l;
-			foreach (Component c in comps)
+			return FindComponents<T>(true, includeInactive).ToArray();
+		}
+
+		List<T> FindComponents<T>(bool deep, bool includeInactive, List<T> found = null)
+		{
+			if (found == null)
 			{
-				if (c is T t) l.Add(t);
+				found = new List<T>();
+			}
+			if (deep && !includeInactive && !activeInHierarchy)
+			{
+				return found;
+			}
+			foreach (Component component in components)
+			{
+				if (component is T match)
+				{
+					found.Add(match);
+				}
 			}
 			if (deep)
 			{
-				foreach (Transform k in transform.kids) k.gameObject.Get(true, inactive, l);
+				foreach (Transform child in transform.children)
+				{
+					child.gameObject.FindComponents(true, includeInactive, found);
+				}
 			}
-			return l;
+			return found;
 		}
+
 		public void SendMessage(string methodName, object value = null)
 		{
-			foreach (Component c in comps.ToArray())
+			foreach (Component component in components.ToArray())
 			{
-				if (c is MonoBehaviour m && !m.dead) Engine.CallNamed(m, methodName, value);
+				if (component is MonoBehaviour behaviour && !behaviour.destroyed)
+				{
+					Engine.CallNamed(behaviour, methodName, value);
+				}
 			}
 		}
 	}
 
 	public class Component : Object
 	{
-		internal GameObject go;
-		public GameObject gameObject => go;
-		public Transform transform => go.transform;
+		internal GameObject ownerObject;
+
+		public GameObject gameObject
+		{
+			get { return ownerObject; }
+		}
+
+		public Transform transform
+		{
+			get { return ownerObject.transform; }
+		}
+
 		public override string name
 		{
-			get { return go.name; }
-			set { go.name = value; }
+			get { return ownerObject.name; }
+			set { ownerObject.name = value; }
 		}
-		public T GetComponent<T>() => go.GetComponent<T>();
-		public Component GetComponent(Type t) => go.GetComponent(t);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
+
+		public T GetComponent<T>()
+		{
+			return ownerObject.GetComponent<T>();
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return ownerObject.GetComponents<T>();
+		}
 	}
 
 	public class Behaviour : Component
 	{
-		internal bool en = true;
+		internal bool isEnabled = true;
+
 		public bool enabled
 		{
-			get { return en; }
+			get { return isEnabled; }
 			set
 			{
-				if (en == value) return;
-				en = value;
+				if (isEnabled == value)
+				{
+					return;
+				}
+				isEnabled = value;
 				Changed();
 			}
 		}
+
 		internal virtual void Changed()
 		{
 		}
@@ -159,42 +296,59 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, on, started;
-		internal System.Reflection.MethodInfo[] msgs;
-		internal List<Coroutine> cos = new List<Coroutine>();
+		internal bool awoken;
+		internal bool isRunning;
+		internal bool started;
+		internal System.Reflection.MethodInfo[] messages;
+		internal List<Coroutine> coroutines = new List<Coroutine>();
+
 		internal override void Changed()
 		{
-			if (!awoken || dead) return;
-			if (en && !on && go.activeInHierarchy)
+			if (!awoken || destroyed)
 			{
-				on = true;
+				return;
+			}
+			if (isEnabled && !isRunning && ownerObject.activeInHierarchy)
+			{
+				isRunning = true;
 				Engine.Call(this, 1);
 			}
-			else if (!en && on)
+			else if (!isEnabled && isRunning)
 			{
-				on = false;
+				isRunning = false;
 				Engine.Call(this, 6);
 			}
 		}
+
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			if (dead || !go.activeInHierarchy)
+			if (destroyed || !ownerObject.activeInHierarchy)
 			{
 				Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { it = routine, owner = this };
-			cos.Add(c);
-			Engine.cos.Add(c);
-			c.Run();
-			return c;
+			Coroutine coroutine = new Coroutine();
+			coroutine.routine = routine;
+			coroutine.owner = this;
+			coroutines.Add(coroutine);
+			Engine.coroutines.Add(coroutine);
+			coroutine.Run();
+			return coroutine;
 		}
+
 		public void StopAllCoroutines()
 		{
-			cos.ForEach(c => c.done = true);
-			cos.Clear();
+			foreach (Coroutine coroutine in coroutines)
+			{
+				coroutine.done = true;
+			}
+			coroutines.Clear();
 		}
-		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+
+		public void Invoke(string methodName, float time)
+		{
+			Engine.invokes.Add(new InvokeEntry(this, methodName, Time.time + time));
+		}
 	}
 
 	public class YieldInstruction
@@ -203,43 +357,69 @@ namespace UnityEngine
 
 	public class WaitForSeconds : YieldInstruction
 	{
-		internal float s;
+		internal float seconds;
+
 		public WaitForSeconds(float seconds)
 		{
-			s = seconds;
+			this.seconds = seconds;
 		}
 	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal IEnumerator it;
+		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal bool done;
-		internal Coroutine sub;
-		internal double until = -1;
-		internal int frame;
-		internal bool Ready => sub != null ? sub.done : until >= 0 ? Engine.time >= until - 1e-9 : Time.frameCount > frame;
+		internal Coroutine waitingFor;
+		internal double resumeTime = -1;
+		internal int yieldFrame;
+
+		internal bool Ready
+		{
+			get
+			{
+				if (waitingFor != null)
+				{
+					return waitingFor.done;
+				}
+				if (resumeTime >= 0)
+				{
+					return Engine.time >= resumeTime - 1e-9;
+				}
+				return Time.frameCount > yieldFrame;
+			}
+		}
+
 		internal void Run()
 		{
-			sub = null;
-			until = -1;
+			waitingFor = null;
+			resumeTime = -1;
 			try
 			{
-				if (!it.MoveNext())
+				if (!routine.MoveNext())
 				{
 					done = true;
 					return;
 				}
-				object y = it.Current;
-				if (y is WaitForSeconds w) until = Engine.time + w.s;
-				else if (y is Coroutine c) sub = c;
-				else if (y is IEnumerator e) sub = owner.StartCoroutine(e);
-				frame = Time.frameCount;
+				object yielded = routine.Current;
+				if (yielded is WaitForSeconds wait)
+				{
+					resumeTime = Engine.time + wait.seconds;
+				}
+				else if (yielded is Coroutine coroutine)
+				{
+					waitingFor = coroutine;
+				}
+				else if (yielded is IEnumerator nested)
+				{
+					waitingFor = owner.StartCoroutine(nested);
+				}
+				yieldFrame = Time.frameCount;
 			}
-			catch (Exception e)
+			catch (Exception exception)
 			{
 				done = true;
-				Engine.Report(e);
+				Engine.Report(exception);
 			}
 		}
 	}
@@ -251,14 +431,33 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public static AudioClip Create(string name, float length) => new AudioClip { name = name, length = length };
+
+		public static AudioClip Create(string name, float length)
+		{
+			AudioClip clip = new AudioClip();
+			clip.name = name;
+			clip.length = length;
+			return clip;
+		}
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message, Object context = null) => Console.Out.WriteLine(message ?? "Null");
-		public static void LogWarning(object message, Object context = null) => Console.Out.WriteLine("Warning: " + message);
-		public static void LogError(object message, Object context = null) => Console.Out.WriteLine("Error: " + message);
+		public static void Log(object message, Object context = null)
+		{
+			Console.Out.WriteLine(message ?? "Null");
+		}
+
+		public static void LogWarning(object message, Object context = null)
+		{
+			Console.Out.WriteLine("Warning: " + message);
+		}
+
+		public static void LogError(object message, Object context = null)
+		{
+			Console.Out.WriteLine("Error: " + message);
+		}
+
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0, bool depthTest = true)
 		{
 		}
@@ -267,6 +466,7 @@ namespace UnityEngine
 	public static class Gizmos
 	{
 		public static Color color { get; set; }
+
 		public static void DrawLine(Vector3 from, Vector3 to)
 		{
 		}
@@ -274,7 +474,11 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static bool isEditor => false;
+		public static bool isEditor
+		{
+			get { return false; }
+		}
+
 		public static int targetFrameRate { get; set; } = -1;
 	}
 

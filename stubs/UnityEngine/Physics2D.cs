@@ -16,9 +16,7 @@ namespace UnityEngine
 		None = 0,
 		FreezePositionX = 1,
 		FreezePositionY = 2,
-		FreezePosition = 3,
-		FreezeRotation = 4,
-		FreezeAll = 7
+		FreezeRotation = 4
 	}
 
 	public struct RaycastHit2D
@@ -27,94 +25,125 @@ namespace UnityEngine
 		public Vector2 point { get; internal set; }
 		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 
 	public abstract class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public abstract Bounds bounds { get; }
+
 		public abstract bool OverlapPoint(Vector2 point);
-		internal abstract bool Cast(Vector2 o, Vector2 d, float r, float max, out float t, out Vector2 p, out Vector2 n);
-		internal bool Live(int mask) => !dead && en && go.activeInHierarchy && (mask >> go.layer & 1) != 0;
+
+		internal abstract bool Cast(Vector2 origin, Vector2 direction, float radius, float maxDistance, out float distance, out Vector2 point, out Vector2 normal);
+
+		internal bool CanBeHit(int layerMask)
+		{
+			return !destroyed && isEnabled && ownerObject.activeInHierarchy && (layerMask >> ownerObject.layer & 1) != 0;
+		}
 	}
 
 	public class EdgeCollider2D : Collider2D
 	{
-		Vector2[] pts = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+		Vector2[] localPoints = { new Vector2(-0.5f, 0), new Vector2(0.5f, 0) };
+
 		public Vector2[] points
 		{
-			get { return (Vector2[])pts.Clone(); }
-			set { pts = value == null || value.Length < 2 ? new Vector2[] { Vector2.zero, Vector2.zero } : (Vector2[])value.Clone(); }
-		}
-		internal Vector2[] World()
-		{
-			var w = new Vector2[pts.Length];
-			for (int i = 0; i < w.Length; i++) w[i] = transform.TransformPoint(pts[i] + offset);
-			return w;
-		}
-		public override Bounds bounds
-		{
-			get
+			get { return (Vector2[])localPoints.Clone(); }
+			set
 			{
-				Vector2[] w = World();
-				var b = new Bounds(w[0], Vector3.zero);
-				foreach (Vector2 p in w) b.Encapsulate(p);
-				return b;
+				if (value == null || value.Length < 2)
+				{
+					localPoints = new Vector2[] { Vector2.zero, Vector2.zero };
+				}
+				else
+				{
+					localPoints = (Vector2[])value.Clone();
+				}
 			}
 		}
+
+		internal Vector2[] WorldPoints()
+		{
+			Vector2[] worldPoints = new Vector2[localPoints.Length];
+			for (int i = 0; i < worldPoints.Length; i++)
+			{
+				worldPoints[i] = transform.TransformPoint(localPoints[i] + offset);
+			}
+			return worldPoints;
+		}
+
 		public override bool OverlapPoint(Vector2 point)
 		{
-			Vector2[] w = World();
-			for (int i = 1; i < w.Length; i++)
+			Vector2[] worldPoints = WorldPoints();
+			for (int i = 1; i < worldPoints.Length; i++)
 			{
-				if ((Physics2D.Closest(w[i - 1], w[i], point) - point).sqrMagnitude < 1e-8f) return true;
+				if ((Physics2D.ClosestPoint(worldPoints[i - 1], worldPoints[i], point) - point).sqrMagnitude < 1e-8f)
+				{
+					return true;
+				}
 			}
 			return false;
 		}
-		internal override bool Cast(Vector2 o, Vector2 d, float r, float max, out float t, out Vector2 p, out Vector2 n)
+
+		internal override bool Cast(Vector2 origin, Vector2 direction, float radius, float maxDistance, out float distance, out Vector2 point, out Vector2 normal)
 		{
-			Vector2[] w = World();
-			t = float.MaxValue;
-			p = n = default;
-			for (int i = 1; i < w.Length; i++)
+			Vector2[] worldPoints = WorldPoints();
+			distance = float.MaxValue;
+			point = default;
+			normal = default;
+			for (int i = 1; i < worldPoints.Length; i++)
 			{
-				if (Physics2D.Seg(o, d, r, max, w[i - 1], w[i], out float st, out Vector2 sp, out Vector2 sn) && st < t)
+				if (Physics2D.SegmentCast(origin, direction, radius, maxDistance, worldPoints[i - 1], worldPoints[i], out float segmentDistance, out Vector2 segmentPoint, out Vector2 segmentNormal) && segmentDistance < distance)
 				{
-					t = st;
-					p = sp;
-					n = sn;
+					distance = segmentDistance;
+					point = segmentPoint;
+					normal = segmentNormal;
 				}
 			}
-			return t <= max;
+			return distance <= maxDistance;
 		}
 	}
 
 	public class CircleCollider2D : Collider2D
 	{
 		public float radius = 0.5f;
-		internal Vector2 Centre => transform.TransformPoint(offset);
-		internal float R
+
+		internal Vector2 Centre
+		{
+			get { return transform.TransformPoint(offset); }
+		}
+
+		internal float WorldRadius
 		{
 			get
 			{
-				Vector3 s = transform.lossyScale;
-				return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+				Vector3 scale = transform.lossyScale;
+				return radius * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y));
 			}
 		}
-		public override Bounds bounds => new Bounds(Centre, Vector3.one * 2 * R);
-		public override bool OverlapPoint(Vector2 point) => (point - Centre).sqrMagnitude <= R * R;
-		internal override bool Cast(Vector2 o, Vector2 d, float r, float max, out float t, out Vector2 p, out Vector2 n)
+
+		public override bool OverlapPoint(Vector2 point)
 		{
-			Vector2 c = Centre;
-			float rc = R;
-			t = Physics2D.Circle(o, d, c, rc + r);
-			p = n = default;
-			if (t > max) return false;
-			Vector2 at = o + d * t;
-			n = t == 0 && r == 0 ? -d : (at - c).normalized;
-			if (n == Vector2.zero) n = -d;
-			p = t == 0 && r == 0 ? o : c + n * rc;
+			return (point - Centre).sqrMagnitude <= WorldRadius * WorldRadius;
+		}
+
+		internal override bool Cast(Vector2 origin, Vector2 direction, float radius, float maxDistance, out float distance, out Vector2 point, out Vector2 normal)
+		{
+			Vector2 centre = Centre;
+			float circleRadius = WorldRadius;
+			distance = Physics2D.CircleCastDistance(origin, direction, centre, circleRadius + radius);
+			point = default;
+			normal = default;
+			if (distance > maxDistance)
+			{
+				return false;
+			}
+			Vector2 castCentre = origin + direction * distance;
+			normal = distance == 0 && radius == 0 ? -direction : (castCentre - centre).normalized;
+			if (normal == Vector2.zero)
+			{
+				normal = -direction;
+			}
+			point = distance == 0 && radius == 0 ? origin : centre + normal * circleRadius;
 			return true;
 		}
 	}
@@ -125,67 +154,112 @@ namespace UnityEngine
 		public float angularVelocity, gravityScale = 1, mass = 1;
 		public bool isKinematic;
 		public RigidbodyConstraints2D constraints;
-		[NonSerialized] Vector2 force;
-		[NonSerialized] float torque;
-		public Vector2 position
-		{
-			get { return transform.position; }
-			set { transform.position = new Vector3(value.x, value.y, transform.position.z); }
-		}
+		[NonSerialized] Vector2 pendingForce;
+		[NonSerialized] float pendingTorque;
+
 		float Inertia
 		{
 			get
 			{
-				CircleCollider2D c = GetComponent<CircleCollider2D>();
-				float r = c != null ? c.R : 0.5f;
-				return Math.Max(mass * r * r * 0.5f, 1e-4f);
+				CircleCollider2D circle = GetComponent<CircleCollider2D>();
+				float circleRadius = circle != null ? circle.WorldRadius : 0.5f;
+				return Math.Max(mass * circleRadius * circleRadius * 0.5f, 1e-4f);
 			}
 		}
-		public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
+
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
 		{
-			if (mode == ForceMode2D.Impulse) velocity += f / mass;
-			else force += f;
-		}
-		public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
-		{
-			if (mode == ForceMode2D.Impulse) angularVelocity += t / Inertia * Mathf.Rad2Deg;
-			else torque += t;
-		}
-		internal void Step(float dt)
-		{
-			if (dead || isKinematic || !go.activeInHierarchy) return;
-			Vector2 v = velocity + (Physics2D.gravity * gravityScale + force / mass) * dt;
-			angularVelocity += torque / Inertia * Mathf.Rad2Deg * dt;
-			force = Vector2.zero;
-			torque = 0;
-			if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
-			if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
-			if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0) angularVelocity = 0;
-			else if (angularVelocity != 0) transform.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * transform.rotation;
-			transform.position += (Vector3)(v * dt);
-			CircleCollider2D c = GetComponent<CircleCollider2D>();
-			if (c != null && c.enabled)
+			if (mode == ForceMode2D.Impulse)
 			{
-				for (int k = 0; k < 3; k++)
+				velocity += force / mass;
+			}
+			else
+			{
+				pendingForce += force;
+			}
+		}
+
+		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+		{
+			if (mode == ForceMode2D.Impulse)
+			{
+				angularVelocity += torque / Inertia * Mathf.Rad2Deg;
+			}
+			else
+			{
+				pendingTorque += torque;
+			}
+		}
+
+		internal void Step(float deltaTime)
+		{
+			if (destroyed || isKinematic || !ownerObject.activeInHierarchy)
+			{
+				return;
+			}
+			Vector2 newVelocity = velocity + (Physics2D.gravity * gravityScale + pendingForce / mass) * deltaTime;
+			angularVelocity += pendingTorque / Inertia * Mathf.Rad2Deg * deltaTime;
+			pendingForce = Vector2.zero;
+			pendingTorque = 0;
+			if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0)
+			{
+				newVelocity.x = 0;
+			}
+			if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0)
+			{
+				newVelocity.y = 0;
+			}
+			if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0)
+			{
+				angularVelocity = 0;
+			}
+			else if (angularVelocity != 0)
+			{
+				transform.rotation = Quaternion.AngleAxis(angularVelocity * deltaTime, Vector3.forward) * transform.rotation;
+			}
+			transform.position += (Vector3)(newVelocity * deltaTime);
+			CircleCollider2D circle = GetComponent<CircleCollider2D>();
+			if (circle != null && circle.enabled)
+			{
+				for (int pass = 0; pass < 3; pass++)
 				{
-					foreach (Collider2D e in Engine.cols)
+					foreach (Collider2D other in Engine.colliders)
 					{
-						if (!(e is EdgeCollider2D edge) || !e.Live(-1) || e.go == go) continue;
-						Vector2[] w = edge.World();
-						for (int i = 1; i < w.Length; i++)
+						if (!(other is EdgeCollider2D edge) || !other.CanBeHit(-1) || other.ownerObject == ownerObject)
 						{
-							Vector2 ctr = c.Centre, q = Physics2D.Closest(w[i - 1], w[i], ctr), n = ctr - q;
-							float r = c.R, dist = n.magnitude;
-							if (dist >= r) continue;
-							n = dist > 1e-6f ? n / dist : Physics2D.Perp(w[i - 1], w[i], -v);
-							transform.position += (Vector3)(n * (r - dist));
-							float vn = Vector2.Dot(v, n);
-							if (vn < 0) v -= n * vn;
+							continue;
+						}
+						Vector2[] worldPoints = edge.WorldPoints();
+						for (int i = 1; i < worldPoints.Length; i++)
+						{
+							Vector2 centre = circle.Centre;
+							Vector2 closest = Physics2D.ClosestPoint(worldPoints[i - 1], worldPoints[i], centre);
+							Vector2 normal = centre - closest;
+							float circleRadius = circle.WorldRadius;
+							float distance = normal.magnitude;
+							if (distance >= circleRadius)
+							{
+								continue;
+							}
+							if (distance > 1e-6f)
+							{
+								normal = normal / distance;
+							}
+							else
+							{
+								normal = Physics2D.PerpendicularTowards(worldPoints[i - 1], worldPoints[i], -newVelocity);
+							}
+							transform.position += (Vector3)(normal * (circleRadius - distance));
+							float normalSpeed = Vector2.Dot(newVelocity, normal);
+							if (normalSpeed < 0)
+							{
+								newVelocity -= normal * normalSpeed;
+							}
 						}
 					}
 				}
 			}
-			velocity = v;
+			velocity = newVelocity;
 		}
 	}
 
@@ -193,95 +267,140 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = -5;
 		public static Vector2 gravity = new Vector2(0, -9.81f);
-		internal static Vector2 Closest(Vector2 a, Vector2 b, Vector2 p)
+
+		internal static Vector2 ClosestPoint(Vector2 start, Vector2 end, Vector2 point)
 		{
-			Vector2 e = b - a;
-			float l = e.sqrMagnitude;
-			return l == 0 ? a : a + e * Mathf.Clamp01(Vector2.Dot(p - a, e) / l);
+			Vector2 edge = end - start;
+			float lengthSquared = edge.sqrMagnitude;
+			return lengthSquared == 0 ? start : start + edge * Mathf.Clamp01(Vector2.Dot(point - start, edge) / lengthSquared);
 		}
-		internal static Vector2 Perp(Vector2 a, Vector2 b, Vector2 towards)
+
+		internal static Vector2 PerpendicularTowards(Vector2 start, Vector2 end, Vector2 towards)
 		{
-			Vector2 e = (b - a).normalized, n = new Vector2(-e.y, e.x);
-			return Vector2.Dot(n, towards) < 0 ? -n : n;
+			Vector2 along = (end - start).normalized;
+			Vector2 perpendicular = new Vector2(-along.y, along.x);
+			return Vector2.Dot(perpendicular, towards) < 0 ? -perpendicular : perpendicular;
 		}
-		internal static float Circle(Vector2 o, Vector2 d, Vector2 c, float r)
+
+		internal static float CircleCastDistance(Vector2 origin, Vector2 direction, Vector2 centre, float radius)
 		{
-			Vector2 m = o - c;
-			float cc = m.sqrMagnitude - r * r;
-			if (cc <= 0) return 0;
-			float b = Vector2.Dot(m, d), disc = b * b - cc;
-			if (b > 0 || disc < 0 || d == Vector2.zero) return float.MaxValue;
-			return -b - (float)Math.Sqrt(disc);
-		}
-		internal static bool Seg(Vector2 o, Vector2 d, float r, float max, Vector2 a, Vector2 b, out float t, out Vector2 p, out Vector2 n)
-		{
-			Vector2 q = Closest(a, b, o), m = o - q;
-			float dist = m.magnitude;
-			t = float.MaxValue;
-			p = n = default;
-			if (dist <= r + 1e-6f)
+			Vector2 fromCentre = origin - centre;
+			float outside = fromCentre.sqrMagnitude - radius * radius;
+			if (outside <= 0)
 			{
-				t = 0;
-				p = r > 0 ? q : o;
-				n = dist > 1e-6f ? m / dist : Perp(a, b, -d);
+				return 0;
+			}
+			float along = Vector2.Dot(fromCentre, direction);
+			float discriminant = along * along - outside;
+			if (along > 0 || discriminant < 0 || direction == Vector2.zero)
+			{
+				return float.MaxValue;
+			}
+			return -along - (float)Math.Sqrt(discriminant);
+		}
+
+		internal static bool SegmentCast(Vector2 origin, Vector2 direction, float radius, float maxDistance, Vector2 start, Vector2 end, out float distance, out Vector2 point, out Vector2 normal)
+		{
+			Vector2 closest = ClosestPoint(start, end, origin);
+			Vector2 fromClosest = origin - closest;
+			float closestDistance = fromClosest.magnitude;
+			distance = float.MaxValue;
+			point = default;
+			normal = default;
+			if (closestDistance <= radius + 1e-6f)
+			{
+				distance = 0;
+				point = radius > 0 ? closest : origin;
+				normal = closestDistance > 1e-6f ? fromClosest / closestDistance : PerpendicularTowards(start, end, -direction);
 				return true;
 			}
-			if (d == Vector2.zero) return false;
-			Vector2 e = b - a;
-			float len = e.magnitude;
-			if (len > 0)
+			if (direction == Vector2.zero)
 			{
-				Vector2 u = e / len, nn = new Vector2(-u.y, u.x);
-				float side = Vector2.Dot(o - a, nn), dn = Vector2.Dot(d, nn);
-				if (side != 0 && dn * side < 0)
+				return false;
+			}
+			Vector2 edge = end - start;
+			float length = edge.magnitude;
+			if (length > 0)
+			{
+				Vector2 along = edge / length;
+				Vector2 edgeNormal = new Vector2(-along.y, along.x);
+				float side = Vector2.Dot(origin - start, edgeNormal);
+				float approach = Vector2.Dot(direction, edgeNormal);
+				if (side != 0 && approach * side < 0)
 				{
-					float s = Math.Sign(side), lt = (s * r - side) / dn, k = Vector2.Dot(o + d * lt - a, u);
-					if (lt >= 0 && k >= 0 && k <= len)
+					float sideSign = Math.Sign(side);
+					float touchDistance = (sideSign * radius - side) / approach;
+					float alongDistance = Vector2.Dot(origin + direction * touchDistance - start, along);
+					if (touchDistance >= 0 && alongDistance >= 0 && alongDistance <= length)
 					{
-						t = lt;
-						p = a + u * k;
-						n = nn * s;
+						distance = touchDistance;
+						point = start + along * alongDistance;
+						normal = edgeNormal * sideSign;
 					}
 				}
 			}
-			if (r > 0)
+			if (radius > 0)
 			{
-				foreach (Vector2 end in new[] { a, b })
+				foreach (Vector2 endPoint in new[] { start, end })
 				{
-					float ct = Circle(o, d, end, r);
-					if (ct < t)
+					float endDistance = CircleCastDistance(origin, direction, endPoint, radius);
+					if (endDistance < distance)
 					{
-						t = ct;
-						p = end;
-						n = (o + d * ct - end).normalized;
+						distance = endDistance;
+						point = endPoint;
+						normal = (origin + direction * endDistance - endPoint).normalized;
 					}
 				}
 			}
-			return t <= max;
+			return distance <= maxDistance;
 		}
-		static List<RaycastHit2D> Hits(Vector2 o, Vector2 d, float r, float max, int mask)
+
+		static int CompareDistance(RaycastHit2D a, RaycastHit2D b)
 		{
-			d = d.normalized;
-			var l = new List<RaycastHit2D>();
-			foreach (Collider2D c in Engine.cols.ToArray())
+			return a.distance.CompareTo(b.distance);
+		}
+
+		static List<RaycastHit2D> Hits(Vector2 origin, Vector2 direction, float radius, float maxDistance, int layerMask)
+		{
+			direction = direction.normalized;
+			List<RaycastHit2D> hits = new List<RaycastHit2D>();
+			foreach (Collider2D collider in Engine.colliders.ToArray())
 			{
-				if (c.Live(mask) && c.Cast(o, d, r, max, out float t, out Vector2 p, out Vector2 n)) l.Add(new RaycastHit2D { collider = c, point = p, normal = n, distance = t });
+				if (collider.CanBeHit(layerMask) && collider.Cast(origin, direction, radius, maxDistance, out float distance, out Vector2 point, out Vector2 normal))
+				{
+					RaycastHit2D hit = new RaycastHit2D();
+					hit.collider = collider;
+					hit.point = point;
+					hit.normal = normal;
+					hit.distance = distance;
+					hits.Add(hit);
+				}
 			}
-			l.Sort((x, y) => x.distance.CompareTo(y.distance));
-			return l;
+			hits.Sort(CompareDistance);
+			return hits;
 		}
-		static int Fill(List<RaycastHit2D> l, RaycastHit2D[] results)
+
+		static int Fill(List<RaycastHit2D> hits, RaycastHit2D[] results)
 		{
-			int n = Math.Min(l.Count, results.Length);
-			l.CopyTo(0, results, 0, n);
-			return n;
+			int count = Math.Min(hits.Count, results.Length);
+			hits.CopyTo(0, results, 0, count);
+			return count;
 		}
+
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
-			List<RaycastHit2D> l = Hits(origin, direction, 0, distance, layerMask);
-			return l.Count > 0 ? l[0] : default;
+			List<RaycastHit2D> hits = Hits(origin, direction, 0, distance, layerMask);
+			return hits.Count > 0 ? hits[0] : default;
 		}
-		public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers) => Fill(Hits(start, end - start, 0, (end - start).magnitude, layerMask), results);
-		public static int CircleCastNonAlloc(Vector2 origin, float radius, Vector2 direction, RaycastHit2D[] results, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Fill(Hits(origin, direction, radius, distance, layerMask), results);
+
+		public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers)
+		{
+			return Fill(Hits(start, end - start, 0, (end - start).magnitude, layerMask), results);
+		}
+
+		public static int CircleCastNonAlloc(Vector2 origin, float radius, Vector2 direction, RaycastHit2D[] results, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+		{
+			return Fill(Hits(origin, direction, radius, distance, layerMask), results);
+		}
 	}
 }

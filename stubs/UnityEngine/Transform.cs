@@ -11,64 +11,104 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		internal Transform p;
-		internal List<Transform> kids = new List<Transform>();
+		internal Transform parentTransform;
+		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
-		Vector3 L(Vector3 v) => localPosition + localRotation * Vector3.Scale(localScale, v);
-		Vector3 IL(Vector3 v)
+
+		Vector3 LocalToParent(Vector3 point)
 		{
-			v = Quaternion.Inverse(localRotation) * (v - localPosition);
-			return new Vector3(D(v.x, localScale.x), D(v.y, localScale.y), D(v.z, localScale.z));
+			return localPosition + localRotation * Vector3.Scale(localScale, point);
 		}
-		static float D(float a, float b) => b == 0 ? 0 : a / b;
-		public Vector3 TransformPoint(Vector3 v) => p == null ? L(v) : p.TransformPoint(L(v));
-		public Vector3 InverseTransformPoint(Vector3 v) => IL(p == null ? v : p.InverseTransformPoint(v));
+
+		Vector3 ParentToLocal(Vector3 point)
+		{
+			point = Quaternion.Inverse(localRotation) * (point - localPosition);
+			return new Vector3(SafeDivide(point.x, localScale.x), SafeDivide(point.y, localScale.y), SafeDivide(point.z, localScale.z));
+		}
+
+		static float SafeDivide(float value, float divisor)
+		{
+			return divisor == 0 ? 0 : value / divisor;
+		}
+
+		public Vector3 TransformPoint(Vector3 point)
+		{
+			return parentTransform == null ? LocalToParent(point) : parentTransform.TransformPoint(LocalToParent(point));
+		}
+
+		public Vector3 InverseTransformPoint(Vector3 point)
+		{
+			return ParentToLocal(parentTransform == null ? point : parentTransform.InverseTransformPoint(point));
+		}
+
 		public Vector3 position
 		{
-			get { return p == null ? localPosition : p.TransformPoint(localPosition); }
-			set { localPosition = p == null ? value : p.InverseTransformPoint(value); }
+			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
+			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
+
 		public Quaternion rotation
 		{
-			get { return p == null ? localRotation : p.rotation * localRotation; }
-			set { localRotation = p == null ? value : Quaternion.Inverse(p.rotation) * value; }
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-		public Vector3 eulerAngles
+
+		public Vector3 lossyScale
 		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
+			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
-		public Vector3 lossyScale => p == null ? localScale : Vector3.Scale(p.lossyScale, localScale);
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
+
+		public Vector3 up
+		{
+			get { return rotation * Vector3.up; }
+		}
+
 		public Transform parent
 		{
-			get { return p; }
+			get { return parentTransform; }
 			set { SetParent(value); }
 		}
+
 		public void SetParent(Transform parent, bool worldPositionStays = true)
 		{
-			for (Transform t = parent; t != null; t = t.p)
+			for (Transform ancestor = parent; ancestor != null; ancestor = ancestor.parentTransform)
 			{
-				if (t == this) return;
+				if (ancestor == this)
+				{
+					return;
+				}
 			}
-			Vector3 pos = position, s = lossyScale;
-			Quaternion r = rotation;
-			bool was = go.activeInHierarchy;
-			p?.kids.Remove(this);
-			p = parent;
-			p?.kids.Add(this);
+			Vector3 worldPosition = position;
+			Vector3 worldScale = lossyScale;
+			Quaternion worldRotation = rotation;
+			bool wasActive = ownerObject.activeInHierarchy;
+			if ((object)parentTransform != null)
+			{
+				parentTransform.children.Remove(this);
+			}
+			parentTransform = parent;
+			if ((object)parentTransform != null)
+			{
+				parentTransform.children.Add(this);
+			}
 			if (worldPositionStays)
 			{
-				position = pos;
-				rotation = r;
-				Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-				localScale = new Vector3(D(s.x, ps.x), D(s.y, ps.y), D(s.z, ps.z));
+				position = worldPosition;
+				rotation = worldRotation;
+				Vector3 parentScale = parentTransform == null ? Vector3.one : parentTransform.lossyScale;
+				localScale = new Vector3(SafeDivide(worldScale.x, parentScale.x), SafeDivide(worldScale.y, parentScale.y), SafeDivide(worldScale.z, parentScale.z));
 			}
-			if (was != go.activeInHierarchy) Engine.Sync(go);
+			if (wasActive != ownerObject.activeInHierarchy)
+			{
+				Engine.Sync(ownerObject);
+			}
 		}
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self) => position += relativeTo == Space.World ? translation : rotation * translation;
+
+		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
+		{
+			position += relativeTo == Space.World ? translation : rotation * translation;
+		}
 	}
 }
