@@ -34,11 +34,14 @@ public class AreaCutter
 	 */
 	public static void Cut(List<BaseArea.SubArea> areaList, Vector2 pointOne, Vector2 pointTwo, bool discardLeft = false, bool discardRight = false, AreaOutput output=null)
 	{
+		if (output == null)
+		{
+			output = new AreaOutput();
+		}
+
 		// go through and get the surface contained by each subarea
 		for (int i=0; i<areaList.Count; i++)
 		{
-			// output must be non-null here despite the default, because every subarea is added to
-			// output.split.
 			IntersectArea(areaList[i], pointOne, pointTwo, discardLeft, discardRight, output);
 		}
 	}

@@ -89,6 +89,10 @@ public class AudioLibrary : MonoBehaviour
 	{
 		SoundKit.SKSound sound = SoundKit.instance.playSound(clip, vol, 1f, 0f);
 
+		// no sound was played, so there is nothing to track
+		if (sound == null)
+			return null;
+
 		// send this to trackAudio
 		sound.setTracked(xform, audioListenerTransform);
 		// Looping is applied after tracking starts, on the same sound, so a looped tracked sound

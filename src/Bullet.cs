@@ -58,6 +58,7 @@ public class Bullet : MonoBehaviour
 		if (lifetime < 0)
 		{
 			ReturnToPool();
+			return;
 		}
 
 		// get the movement we're about to perform

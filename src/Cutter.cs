@@ -97,6 +97,11 @@ public class Cutter : MonoBehaviour
     public static float timeSpentBuildingMeshes = 0f;
     public void Cut(List<SplittableMesh> meshList, Vector2 pointOne, Vector2 pointTwo, bool discardLeft = false, bool discardRight = false, Output output = null)
     {
+        if (output == null)
+        {
+            output = new Output();
+        }
+
         for (int i = 0; i < meshList.Count; i++)
         {
             IntersectMesh(meshList[i], pointOne, pointTwo, discardLeft, discardRight, output);
@@ -167,9 +172,8 @@ public class Cutter : MonoBehaviour
                 idx1 = triangles[t + 1];
                 idx2 = triangles[t + 2];
 
-                // Only the first two indices are compared, so a triangle that repeats idx2 still
-                // goes through the cut path. Skipped triangles add to neither side.
-                if (idx0 == idx1)
+                // A triangle that repeats any index has no area. Skipped triangles add to neither side.
+                if (idx0 == idx1 || idx1 == idx2 || idx0 == idx2)
                 {
                     numDegenerates++;
                     continue;

@@ -33,6 +33,10 @@ public class CutterInput : MonoBehaviour {
 		// Collects every mesh the cutter makes so ClearGeneratedMeshes can return them.
 		Cutter.OnCreateMesh += OnCutMesh;
 	}
+
+	void OnDestroy() {
+		Cutter.OnCreateMesh -= OnCutMesh;
+	}
 	
 	
 	void Update() {

@@ -80,7 +80,7 @@ public class DebugUtil {
 		float angle = 0f;
 		// Each step is PI/16, so 32 steps make exactly one full circle.
 		float increment = Mathf.PI * 0.0625f;
-		Vector2 v1, v2;
+		Vector3 v1, v2;
 		for(int i = 0; i < 32; i++)
 		{
 			v1 = center + new Vector3(Mathf.Cos(angle) * radius, Mathf.Sin(angle) * radius, 0f);

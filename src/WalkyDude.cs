@@ -295,7 +295,7 @@ public class WalkyDude : MonoBehaviour
 					// Rotates the push to follow the slope: on flat ground the normal is (0,1),
 					// which leaves the force at (speed, 0).
 					tempForce.x *= floorNormal.y;
-					tempForce.y *= -floorNormal.x;
+					tempForce.y = speed * -floorNormal.x;
 				}
 				body.AddForce(tempForce, forceMode);
 			}
@@ -309,7 +309,7 @@ public class WalkyDude : MonoBehaviour
 				if (isOnGround)
 				{
 					tempForce.x *= floorNormal.y;
-					tempForce.y *= -floorNormal.x;
+					tempForce.y = speed * floorNormal.x;
 				}
 				body.AddForce(tempForce, forceMode);
 			}
@@ -546,6 +546,7 @@ public class WalkyDude : MonoBehaviour
 				if (critter.killsEnemies)
 				{
 					Die();
+					return;
 				}
 				else
 				{

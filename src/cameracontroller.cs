@@ -212,7 +212,7 @@ public class CameraController : MonoBehaviour
 		Vector2 tempVec = idealPos;
 
 		if (!instantStick) {
-			tempVec = new Vector2 (Mathf.SmoothDamp (idealPos.x,0,ref childVelo.x,childSmoother),Mathf.SmoothDamp (idealPos.y, 0, ref childVelo.y, childSmoother));
+			tempVec = idealPos - new Vector2 (Mathf.SmoothDamp (idealPos.x,0,ref childVelo.x,childSmoother),Mathf.SmoothDamp (idealPos.y, 0, ref childVelo.y, childSmoother));
 		}
 		childBody.transform.Translate (-tempVec);
 		transform.Translate (tempVec);

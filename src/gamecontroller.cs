@@ -71,7 +71,7 @@ public class GameController : MonoBehaviour {
 			AudioLibrary.music (chosen);
 		}
 
-		if(panStart != null){
+		if(panStart != null && doFade){
 			// The camera starts at panStart and StartSequence tweens it back to the original spot.
 			camOrigPos = gameCamera.transform.position;
 			gameCamera.transform.position = panStart.transform.position.SetZ(camOrigPos.z);
@@ -143,9 +143,7 @@ public class GameController : MonoBehaviour {
 
 		if(!isTitle){
 			splitManager.input.enabled = true;
-			if(!hasCameraLock){
-				cameraController.enabled = true;
-			}
+			cameraController.enabled = !hasCameraLock;
 		}
 		
 		foreach(WalkyDude dude in ObjectRegistry.dudes){
@@ -292,6 +290,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	void OnDestroy(){
+		instance = null;
 		ResetStaticWorldState ();
 	}
 

@@ -93,22 +93,23 @@ public class JobTests
 	public void ShiftSlidesOneSideUpToMaxSplitDist()
 	{
 		Level("Level1");
-		Fold(0f);
+		// Clear of the camera's body, so the camera stays still while the mouse drags.
+		Fold(2f);
 		SplitData split = sm.CurrentSplit;
 		Transform right = Piece(true, "Floor"), left = Piece(false, "Floor");
 		Vector3 r = right.position, l = left.position;
-		var from = new Vector2(0.4f, 1f);
+		var from = new Vector2(2.4f, 1f);
 		Mouse(from);
 		Frames(5);
 		Press(from);
-		MoveTo(from, new Vector2(0.4f, 0f));
+		MoveTo(from, new Vector2(2.4f, 0f));
 		Assert.Equal(r.y - 1f, right.position.y, 2);
 		Assert.Equal(l, left.position);
 		var sound = SoundKit.instance.sounds.Find(s => s.clip == AudioLibrary.list.dragSplit);
-		Mouse(new Vector2(0.4f, -0.5f));
+		Mouse(new Vector2(2.4f, -0.5f));
 		Frames(1);
 		Assert.True(sound.loop && sound.Volume > 0f && sound.Pitch > sm.input.minDragPitch);
-		MoveTo(new Vector2(0.4f, -0.5f), new Vector2(0.4f, -3.5f));
+		MoveTo(new Vector2(2.4f, -0.5f), new Vector2(2.4f, -3.5f));
 		Frames(2);
 		Assert.Equal(sm.maxSplitDist, (split.leftShift - split.rightShift).magnitude, 3);
 		Assert.Equal(r.y - sm.maxSplitDist, right.position.y, 2);
@@ -149,6 +150,15 @@ public class JobTests
 	{
 		Level("Level2");
 		Transform cam = Camera.main.transform;
+		// A shift that carries the camera's body into ground pushes it aside, and the camera eases
+		// after it instead of jumping.
+		Fold(0.3f);
+		Vector2 from = new Vector2(-0.1f, 1f);
+		Mouse(from);
+		Frames(5);
+		Drag(from, from + Vector2.down * 2f);
+		Assert.True(Named("CameraBody").transform.localPosition.magnitude > 0.05f);
+		Frames(60);
 		Vector3 p = cam.position;
 		Key("right", 20);
 		Assert.True(cam.position.x > p.x + 0.5f);
@@ -175,11 +185,16 @@ public class JobTests
 	[Fact]
 	public void CrittersTurnAtWallsAndDropOffsAndJumpSteps()
 	{
-		WalkyDude wall = null, drop = null, step = null;
+		WalkyDude wall = null, drop = null, step = null, climber = null;
 		Scene(() =>
 		{
 			var c = new Color32();
 			Levels.Box("Floor", -5f, -3f, 5f, -2f, c, c);
+			// A 30 degree slope, rising to the right.
+			Levels.Box("Ramp", 8f, -1f, 14f, 0f, c, c);
+			Named("Ramp").transform.rotation = Quaternion.Euler(0f, 0f, 30f);
+			climber = Levels.Dude("Climber", 0f, false, false, true);
+			climber.transform.position = new Vector3(10.63f, 0.16f, 0f);
 			Levels.Box("Wall", 1f, -2f, 1.5f, 0f, c, c);
 			Levels.Box("Ledge", -5f, 1f, 1f, 2f, c, c);
 			Levels.Box("High", -5f, 5f, 5f, 6f, c, c);
@@ -196,6 +211,10 @@ public class JobTests
 		wall.BeginLevel();
 		drop.BeginLevel();
 		step.BeginLevel();
+		climber.BeginLevel();
+		Frames(12);
+		// Pushed along the slope, it climbs faster than a level push would let it.
+		Assert.True(climber.body.velocity.magnitude > 0.6f);
 		Until(() => wall.state == WalkyDude.State.MoveLeft && drop.state == WalkyDude.State.MoveLeft, 300);
 		Assert.True(wall.transform.position.x <= 1f - wall.radius);
 		Assert.True(drop.transform.position.x < 1f && drop.transform.position.y > 2f);
@@ -225,6 +244,15 @@ public class JobTests
 		Assert.DoesNotContain(critter, ObjectRegistry.critters);
 		Assert.DoesNotContain(ruffian, ObjectRegistry.enemies);
 		Assert.Equal(new[] { enemy, red }, ObjectRegistry.dudes);
+		// The dead flash red, and stay white through the wait between flashes.
+		var colors = new List<Color>();
+		for (int i = 0; i < 30; i++)
+		{
+			Frames(1);
+			colors.Add(ruffian.brent.Skeleton.color);
+		}
+		Assert.Contains(ruffian.config.deathColor, colors);
+		Assert.True(colors.Count(c => c == Color.white) > 6);
 	}
 
 	[Fact]

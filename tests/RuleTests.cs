@@ -53,6 +53,10 @@ public class RuleTests
 		Assert.Equal(new[] { 3 }, Tris(fallback.right));
 		Assert.Equal(new[] { 0 }, Tris(fallback.left));
 		Assert.Equal(1, Cutter.numErrorTriangles);
+		// With no output given, a cut still splits the mesh.
+		SplittableMesh crossedMesh = Ground(Pts(-1f, 0f, 1f, 0f, 1f, 2f).Select(p => (Vector3)p).ToArray(), one);
+		cutter.Cut(new List<SplittableMesh> { crossedMesh }, top, bottom);
+		Assert.Equal(2, crossedMesh.children.Count);
 	}
 
 	[Fact]
