@@ -353,7 +353,7 @@ public class Cutter : MonoBehaviour
                     // in. The cut points passed here are already in local space.
                     if (mesh.hasPhysics && meshSupportsPhysics)
                     {
-                        CutPhysics(mesh, leftSplitObject, rightSplitObject, (Vector2)localPointOne, (Vector2)localPointTwo, output);
+                        CutPhysics(mesh, leftSplitObject, rightSplitObject, localPointOne, localPointTwo, output);
                     }
 
                     if (leftSplitObject != null)
@@ -722,7 +722,7 @@ public class Cutter : MonoBehaviour
             if (point == intersections[i])
             {
                 // if there are a bunch of intersections, it's also the closest one.
-                intersectionIndex = Mathf.FloorToInt(i / 2);
+                intersectionIndex = i / 2;
                 return intersections[i % 2 == 0 ? i + 1 : i - 1];
             }
         }

@@ -75,7 +75,7 @@ public class CutterInput : MonoBehaviour {
 			MeshDeactivationManager.DeactivateList(cutterOutput.splitParentObjects);
 			
 			Debug.Log("Average cut took "+(Time.realtimeSinceStartup-time)/cutCount*1000 + " ms. "+cutCount+".cuts. \n"+Cutter.numMeshesCut+" Split Meshes\n"+Cutter.numObjectsCreated+" New Meshes\n"+Cutter.numIntersectedTriangles+" Intersected Triangles\n"+Cutter.numNonIntersectedTriangles+" Non-intersected Triangles\n"+Cutter.numErrorTriangles+" Error Triangles\n");
-			Debug.Log("Average mesh build took "+Cutter.timeSpentBuildingMeshes/(float)cutCount*1000f + " ms.");
+			Debug.Log("Average mesh build took "+Cutter.timeSpentBuildingMeshes/cutCount*1000f + " ms.");
 		}
 		
 		if (drawCutLine)

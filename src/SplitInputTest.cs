@@ -347,8 +347,7 @@ public class SplitInputTest : MonoBehaviour
 		// Using the camera's distance as depth puts the point on z = 0 for a camera facing +z. For
 		// example, a camera at z = -10 gives depth 10.
 		_tempPos.z = -inputCamera.transform.position.z;
-		var ret = inputCamera.ScreenToWorldPoint(_tempPos);
-		return ret;
+		return inputCamera.ScreenToWorldPoint(_tempPos);
 	}
 	
 	private Vector3 GetShiftPoint(Vector3 input, LineSegment splitLine)
@@ -357,8 +356,7 @@ public class SplitInputTest : MonoBehaviour
 		float distToLine = splitLine.DistanceToPoint(input);
 		// Abs makes the step length the same on both sides of the line. Only the direction decides
 		// which way it moves.
-		Vector2 pos = (Vector2)input - (directionToLineSegment.normalized * Mathf.Abs(distToLine));
-		return pos;
+		return (Vector2)input - (directionToLineSegment.normalized * Mathf.Abs(distToLine));
 	}
 	
 	public void DoFold()

@@ -60,7 +60,7 @@ public class Turret : MonoBehaviour
 			// current heading, not the exact line to the target.
 			aimer.transform.localRotation = Quaternion.RotateTowards(aimer.transform.localRotation, quat, Time.deltaTime * aimerRotateSpeed);
 
-			Fire((Vector2)aimer.transform.up);
+			Fire(aimer.transform.up);
 		}
 	}
 

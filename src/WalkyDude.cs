@@ -155,7 +155,7 @@ public class WalkyDude : MonoBehaviour
 
 	void StuckResponse(Action action)
 	{
-		Wait(1, (System.Action)action);
+		Wait(1, action);
 	}
 
 	void Wait(float howLong, Action action)
@@ -411,11 +411,10 @@ public class WalkyDude : MonoBehaviour
 		// NOTE! https://docs.unity3d.com/ScriptReference/Rigidbody2D-useFullKinematicContacts.html
 		// 		You can use the useFullKinematicContacts property to change the behaviour to use Collider2D.OnCollision to obtain a full set of contacts if required.
 
-		var r = Physics2D.Raycast(start, dir, length, config.layerMask.value);
-		hit = r;
-		if (r.collider != null)
+		hit = Physics2D.Raycast(start, dir, length, config.layerMask.value);
+		if (hit.collider != null)
 		{
-			Debug.DrawLine(start, new Vector3(r.point.x, r.point.y, start.z), Color.green);
+			Debug.DrawLine(start, new Vector3(hit.point.x, hit.point.y, start.z), Color.green);
 			return true;
 		}
 

@@ -237,7 +237,7 @@ public class CameraController : MonoBehaviour
 				//draw visualizers
 				Debug.DrawLine (hit.point, hit.point + hit.normal * 3, Color.yellow);
 				//shift the position to the nearest point
-				childBody.transform.position =  (Vector3)hit.point + (Vector3)hit.normal * colliderRadius;
+				childBody.transform.position =  hit.point + hit.normal * colliderRadius;
 			}
 		}
 	}
