@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 public class ConvexHullGenerator {
 
-    static Comparison<Vector2> cg = delegate (Vector2 a, Vector2 b) {
+    static Comparison<Vector2> byXThenY = delegate (Vector2 a, Vector2 b) {
         return((a.x == b.x) ? a.y.CompareTo(b.y) : a.x.CompareTo(b.x));
     };
 
@@ -17,7 +17,7 @@ public class ConvexHullGenerator {
         int u = l, sz = 0, lsz = 0;
         Vector2[] h = pointBuffer;
 
-        points.Sort(cg);
+        points.Sort(byXThenY);
 
         for (int i = points.Count - 1; i >= 0; --i) {
             Vector2 p = points[i];

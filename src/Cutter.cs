@@ -612,46 +612,46 @@ public class Cutter : MonoBehaviour
         // Sort all of the intersection points
         intersections.Sort(IntersectionSorter);
 
-        OutputPoly firstOutput = new OutputPoly();
-        storedOutputs.Add(firstOutput);
+        OutputPoly currentOutput = new OutputPoly();
+        storedOutputs.Add(currentOutput);
 
-        bool lastPolyAssignment = firstOutput.side = GetSide(cutPointOne, cutPointTwo, points[0]);
+        bool lastPolyAssignment = currentOutput.side = GetSide(cutPointOne, cutPointTwo, points[0]);
 
         for (int i = 0; i < points.Count; i++)
         {
             Vector2 point = points[i];
             Vector2 nextPoint = points[(i + 1) % points.Count];
 
-            firstOutput.points.Add(point);
+            currentOutput.points.Add(point);
 
             // This uses the same segment test as the first pass, so each intersection found here
             // also appears in the intersections list, where GetPairPoint matches it by exact
             // equality.
             if (Util.IntersectLineSegmentsV2(point, nextPoint, cutPointOne, cutPointTwo, ref intersection))
             {
-                firstOutput.points.Add(intersection);
+                currentOutput.points.Add(intersection);
 
                 int pairIntersectionIndex = -1;
                 // The pair point is added right after the intersection, so the piece's outline
                 // runs along the cut to its paired crossing.
                 Vector2 pairPoint = GetPairPoint(intersection, intersections, out pairIntersectionIndex);
-                firstOutput.points.Add(pairPoint);
+                currentOutput.points.Add(pairPoint);
                 // When the pair's slot already holds a polygon, the walk has returned to an
                 // existing piece and goes on appending to it. Otherwise the current piece is
                 // stored against the pair and a new piece starts on the opposite side.
                 if (sortedOutputs[pairIntersectionIndex] != null)
                 {
-                    firstOutput = sortedOutputs[pairIntersectionIndex];
-                    lastPolyAssignment = firstOutput.side;
+                    currentOutput = sortedOutputs[pairIntersectionIndex];
+                    lastPolyAssignment = currentOutput.side;
                 }
                 else
                 {
-                    sortedOutputs[pairIntersectionIndex] = firstOutput;
-                    firstOutput = new OutputPoly();
-                    firstOutput.side = !lastPolyAssignment;
-                    storedOutputs.Add(firstOutput);
+                    sortedOutputs[pairIntersectionIndex] = currentOutput;
+                    currentOutput = new OutputPoly();
+                    currentOutput.side = !lastPolyAssignment;
+                    storedOutputs.Add(currentOutput);
 
-                    firstOutput.points.Add(intersection);
+                    currentOutput.points.Add(intersection);
                     lastPolyAssignment = !lastPolyAssignment;
                 }
             }
@@ -672,11 +672,11 @@ public class Cutter : MonoBehaviour
         
         Vector2 intersection = new Vector2();
 
-        OutputPoly firstOutput = new OutputPoly();
-        storedOutputs.Add(firstOutput);
+        OutputPoly currentOutput = new OutputPoly();
+        storedOutputs.Add(currentOutput);
 
         bool lastPolyAssignment = GetSide(cutPointOne, cutPointTwo, points[0]);
-        firstOutput.side = lastPolyAssignment;
+        currentOutput.side = lastPolyAssignment;
         
         // An open outline has no closing edge from the last point back to the first, so the walk
         // stops one short. The last point is added after the loop.
@@ -685,27 +685,27 @@ public class Cutter : MonoBehaviour
             Vector2 point = points[i];
             Vector2 nextPoint = points[i+1];
 
-            firstOutput.points.Add(point);
+            currentOutput.points.Add(point);
 
             if (Util.IntersectLineSegmentsV2(point, nextPoint, cutPointOne, cutPointTwo, ref intersection))
             {
-                firstOutput.points.Add(intersection);
+                currentOutput.points.Add(intersection);
                 // For open outlines, each crossing starts a new piece on the other side, and the
                 // crossing point is shared by both pieces.
                 output.intersectionPoints.Add(intersection);
 
                 // Add one and start a new output only on the (opposite) side.
-                firstOutput = new OutputPoly();
-                firstOutput.side = !lastPolyAssignment;
-                storedOutputs.Add(firstOutput);
+                currentOutput = new OutputPoly();
+                currentOutput.side = !lastPolyAssignment;
+                storedOutputs.Add(currentOutput);
 
-                firstOutput.points.Add(intersection);
+                currentOutput.points.Add(intersection);
                 lastPolyAssignment = !lastPolyAssignment;
                 
             }
         }
 
-        firstOutput.points.Add(points[points.Count-1]);
+        currentOutput.points.Add(points[points.Count-1]);
 
         foreach (OutputPoly poly in storedOutputs)
         {

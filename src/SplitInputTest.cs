@@ -28,7 +28,7 @@ public class SplitInputTest : MonoBehaviour
 	private bool isSplitting;
 	private bool isValid;
 	private bool isPressed;
-	private bool maxSplits;
+	private bool atMaxSplits;
 
 	public Vector2 lastShiftAmount;
 	public bool lastShiftSide;
@@ -90,16 +90,16 @@ public class SplitInputTest : MonoBehaviour
 				clickBase.dimensions = new Vector2(50f, 50f);
 				clickBase.scale = Vector3.zero;
 				clickBase.TweenScale(2f, .5f, GoEaseType.ExpoOut);
-				// At the split limit the ring turns red and maxSplits blocks the preview, so
+				// At the split limit the ring turns red and atMaxSplits blocks the preview, so
 				// releasing folds nothing.
 				if (splitManager.CanSplit)
 				{
-					maxSplits = false;
+					atMaxSplits = false;
 					clickBase.color = Color.white;
 				}
 				else
 				{
-					maxSplits = true;
+					atMaxSplits = true;
 					clickBase.color = invalidRedColor;
 				}
 			}
@@ -128,7 +128,7 @@ public class SplitInputTest : MonoBehaviour
 				// ends the preview, so a short release folds nothing.
 				float currDist = Vector2.Distance(mouseDownPos, mouseCurrentPos);
 				
-				if (currDist > minDist && !maxSplits)
+				if (currDist > minDist && !atMaxSplits)
 				{
 					// isValid makes sure BeginPreviewing runs once per drag and that EndPreviewing
 					// only follows it.
@@ -400,19 +400,19 @@ public class SplitInputTest : MonoBehaviour
 			MeshClassifier.ClassifyMesh(splittableMesh, line, output);
 		}
 
-		foreach (SplittableMesh leftMeshVoxel in output.leftList)
+		foreach (SplittableMesh leftMesh in output.leftList)
 		{
-			DebugUtil.DebugDrawMesh(leftMeshVoxel.meshFilter.sharedMesh, leftMeshVoxel.transform, Color.blue);
+			DebugUtil.DebugDrawMesh(leftMesh.meshFilter.sharedMesh, leftMesh.transform, Color.blue);
 		}
 
-		foreach (SplittableMesh middleMeshVoxel in output.intersectionList)
+		foreach (SplittableMesh middleMesh in output.intersectionList)
 		{
-			DebugUtil.DebugDrawMesh(middleMeshVoxel.meshFilter.sharedMesh, middleMeshVoxel.transform, Color.red);
+			DebugUtil.DebugDrawMesh(middleMesh.meshFilter.sharedMesh, middleMesh.transform, Color.red);
 		}
 
-		foreach (SplittableMesh rightMeshVoxel in output.rightList)
+		foreach (SplittableMesh rightMesh in output.rightList)
 		{
-			DebugUtil.DebugDrawMesh(rightMeshVoxel.meshFilter.sharedMesh, rightMeshVoxel.transform, Color.green);
+			DebugUtil.DebugDrawMesh(rightMesh.meshFilter.sharedMesh, rightMesh.transform, Color.green);
 		}
 	}
 

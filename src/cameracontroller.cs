@@ -151,10 +151,10 @@ public class CameraController : MonoBehaviour
 			targetEdgeScroll.x = Mathf.SmoothDamp (targetEdgeScroll.x, move.x, ref velocity.x, smoothTime);
 			targetEdgeScroll.y = Mathf.SmoothDamp (targetEdgeScroll.y, move.y, ref velocity.y, smoothTime);
 
-			AlphaThing (rightEdgeSprite, Mathf.Max (0, targetEdgeScroll.x));
-			AlphaThing (leftEdgeSprite, Mathf.Abs (Mathf.Min (0, targetEdgeScroll.x)));
-			AlphaThing (bottomEdgeSprite, Mathf.Abs (Mathf.Min (0, targetEdgeScroll.y)));
-			AlphaThing (topEdgeSprite, Mathf.Max (0, targetEdgeScroll.y));
+			SetEdgeAlpha (rightEdgeSprite, Mathf.Max (0, targetEdgeScroll.x));
+			SetEdgeAlpha (leftEdgeSprite, Mathf.Abs (Mathf.Min (0, targetEdgeScroll.x)));
+			SetEdgeAlpha (bottomEdgeSprite, Mathf.Abs (Mathf.Min (0, targetEdgeScroll.y)));
+			SetEdgeAlpha (topEdgeSprite, Mathf.Max (0, targetEdgeScroll.y));
 
 			// SmoothDamp approaches zero but may take a while to reach it exactly, so isScrolling
 			// can stay true while the motion is tiny.
@@ -179,11 +179,11 @@ public class CameraController : MonoBehaviour
 
 			// results holds two hits, so any further hits are dropped; one of the two may be the
 			// child's own collider.
-			int num = Physics2D.CircleCastNonAlloc (center, colliderRadius, testVec.normalized, results, testVec.magnitude, layerMask);
+			int hits = Physics2D.CircleCastNonAlloc (center, colliderRadius, testVec.normalized, results, testVec.magnitude, layerMask);
 
 			//iterate results of circlecast
-			if (num > 0) {
-				for (int i = 0; i < num; i++) {
+			if (hits > 0) {
+				for (int i = 0; i < hits; i++) {
 					RaycastHit2D hit = results [i];
 					if (hit.collider == childCollider) {
 						continue;
@@ -226,9 +226,9 @@ public class CameraController : MonoBehaviour
 	void StickyPhysics(){
 		Vector2 stickPos = childBody.transform.position;
 	
-		int num = Physics2D.CircleCastNonAlloc (stickPos , colliderRadius, testVec.normalized, results, testVec.magnitude, layerMask);
-		if(num > 0){
-			for(int i = 0; i <num; i++){
+		int hits = Physics2D.CircleCastNonAlloc (stickPos , colliderRadius, testVec.normalized, results, testVec.magnitude, layerMask);
+		if(hits > 0){
+			for(int i = 0; i <hits; i++){
 				RaycastHit2D hit = results[i];
 				//dont do anything with yourself
 				if(hit.collider == childCollider){
@@ -266,7 +266,7 @@ public class CameraController : MonoBehaviour
 
 
 
-	void AlphaThing(tk2dSprite targSprite, float alpha){
+	void SetEdgeAlpha(tk2dSprite targSprite, float alpha){
 		
 		if (targSprite != null) {
 			targSprite.Alpha = alpha;
