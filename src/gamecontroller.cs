@@ -17,9 +17,7 @@ public class GameController : MonoBehaviour {
 	public tk2dTextMesh levelTitle;
 	public CameraController cameraController;
 
-	/// <summary>
-	/// TUTORIALS
-	/// </summary>
+	// TUTORIALS
 	public bool doFade;
 	public Fader fader;
 	
@@ -419,9 +417,7 @@ public class GameController : MonoBehaviour {
 	void _CompleteLevel(){
 	}
 
-	/// <summary>
-	/// STATICS
-	/// </summary>
+	// STATICS
 	public static GameController instance;
 	/// <summary>
 	/// Static, so it survives scene loads and tracks progress through levelNames.
