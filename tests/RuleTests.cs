@@ -9,7 +9,7 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The rules that the jobs rest on, related cases grouped.
+/// The rules that the game's parts rest on, related cases grouped.
 /// </summary>
 public class RuleTests
 {

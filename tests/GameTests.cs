@@ -9,9 +9,9 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// One test a job, run from the start: the example's scenes, the host's frames and input.
+/// The game's parts, each played from the start: the example's scenes, the host's frames and input.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	static Vector3 Pos(string name)
 	{
