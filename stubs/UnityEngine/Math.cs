@@ -608,7 +608,7 @@ namespace UnityEngine
 
 		public static float value
 		{
-			get { return (float)generator.Next(0, 16777217) / 16777216f; }
+			get { return generator.Next(0, 16777217) / 16777216f; }
 		}
 
 		public static float Range(float min, float max)
